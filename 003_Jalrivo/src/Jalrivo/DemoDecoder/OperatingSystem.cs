@@ -1,0 +1,77 @@
+using System;
+using System.Management;
+
+namespace Jalrivo.DemoDecoder {
+    class OperatingSystem {
+        public OperatingSystem() { }
+
+        public string GetOSName() {
+            try {
+                string result = null;
+
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
+                foreach (ManagementObject os in searcher.Get()) {
+                    result = os["Caption"].ToString();
+                }
+
+                return result;
+            } catch {
+                return "cannot be found!";
+            }
+        }
+
+        public string GetMachineName() {
+            try {
+                return System.Environment.MachineName;
+            } catch {
+                return "cannot be found!";
+            }
+        }
+
+        public string GetOSVersion() {
+            try {
+                return System.Environment.OSVersion.VersionString;
+            } catch {
+                return "cannot be found!";
+            }
+        }
+
+        public Version GetNETVersion() {
+            return System.Environment.Version;
+        }
+
+        public int GetCPUCount() {
+            return System.Environment.ProcessorCount;
+        }
+
+        public string GetManufacturer() {
+            try {
+                string result = null;
+
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
+                foreach (ManagementObject os in searcher.Get()) {
+                    result = os["Manufacturer"].ToString();
+                }
+
+                return result;
+            } catch {
+                return "cannot be found!";
+            }
+        }
+
+        public string GetOSArchitecture() {
+            try {
+                string result = null;
+
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
+                foreach (ManagementObject os in searcher.Get()) {
+                    result = os["OSArchitecture"].ToString();
+                }
+
+                return result;
+            } catch {
+                return "Cannot be found!";
+            }
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Text;
+
+namespace Jalrivo.Gaming.Decoder {
+	enum base64MessageType_e {
+		MSG_ERROR = 0,			// user error message
+		MSG_TEST = 1,			// server test message (depricated)
+		MSG_TEST2 = 2,			// client test message (depricated)
+		MSG_SCOREBOARD = 3,		// scoreboard update
+		MSG_SCOREBOARD_NOTEAM,	// team-game scoreboard update
+		MSG_TEAMINFO = 5,		// team info (health, ammo, stats)
+		MSG_POPUP = 6,			// popup messages
+		MSG_ENTINFO_ALLIES,		// entity info (eg health bar!) (this etpro)
+		MSG_ENTINFO_AXIS,		// axis entity info
+		MSG_ENTINFO_SPEC,		// spec entity info
+		MSG_EV_GLOBAL_TEAM_SOUND,	// indicate team announce sounds
+		MSG_TEXT,			// pm / c / s popup msgs
+		MSG_LIMBOUPDATE,				// limbo count en view
+		MSG_SPEAKERSTATE,	//All the unneeded speaker events. We had to eleminate these to support scripts, which enumerate over all entities, and change those sped up significiantly ...
+		MSG_MAX
+	}
+
+	enum msgText_e {
+		TEXT_NONE = 0,		/* no message */
+		TEXT_LANDMINE_ARMING,	/* Landmine has been armed */
+		TEXT_LANDMINE_ARMED,	/* You have {1|%d} landmine{s} remaining. */
+		TEXT_LANDMINE_DEFUSING,	/* Landmine begins to defuse */
+		TEXT_LANDMINE_DEFUSED,	/* You have defused a landmine */
+		TEXT_LANDMINE_CANNOT,	/* Cannot do that, since last one hasn't armed yet */
+		TEXT_LANDMINE_TOOMANY,	/* You have already placed all your landmines! */
+		TEXT_LANDMINE_REPORTED, /* You can't pick up a mine that's been reported! */
+		TEXT_REVIVED,		/* revived */
+		TEXT_SATCHEL_DISARMING,	/* Satchel Charge being disarmed */
+		TEXT_SATCHEL_DISARMED,	/* Satchel Charge disarmed */
+		TEXT_DYNAMITE_SET,	/* Dynamite set */
+		TEXT_DYNAMITE_ARMING,	/* Dynamite arming */
+		TEXT_DYNAMITE_ARMED,	/* Dynamite has been armed */
+		TEXT_DYNAMITE_DEFUSING, /* Dynamite being deactivated */
+		TEXT_DYNAMITE_FRIENDLYOBJ,	/* Dynamite near friendly object */
+		TEXT_CONSTRUCTING,	/* Constructing ... */
+		TEXT_WARNING_CONSTRUCTION,	/* constructible is in the way! */
+		TEXT_REPAIRED_MG,	/* Machinegun repaired */
+		TEXT_MAX
+	}
+
+	enum MsgType {
+		PM_DYNAMITE,
+		PM_OBJECTIVE,
+		TEXT,
+		NONE
+	}
+
+	public class ETExporter : ExporterBase {
+		#region init
+		public ETExporter(IDemo demo) : base(demo) {
+		}
+		#endregion init
+
+		public override void CutDemo() {
+			base.CutDemo();
+		}
+
+		public override void OnWriteDeltaEntity(ref Entity to) {
+			if (!to.remove) {
+				// Speakers
+				if (IsEvent(ET_EventType.EV_SPEAKERSTATE, to)
+					&& ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SPEAKERS) == ExportFlags.REMOVE_SPEAKERS)) {
+					to.remove = true;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Checks the eventType of an entity to see if it matches the input.
+		/// </summary>
+		/// <param name="eventType">The event to check for.</param>
+		/// <param name="ent">The entity containing the data we want to check.</param>
+		/// <returns>Returns true if the entity matches the requested event type.</returns>
+		public bool IsEvent(ET_EventType eventType, Entity ent) {
+			var t = -1;
+			if (ent.eType > 61) {
+				t = ent.eType - 61; //In etproGame team-sounds events are offset by EV_TEAMSOUND_OFFSET if the teamUpdate flag is set, then in ET itself that is reversed.
+			} else {
+				t = ent.eType;
+			}
+			// Check the entity event type and filter the flag bits ...
+			var type = (ET_EventType)(t & ~Demo.Config.EV_EVENT_BITS);
+
+			if (type == eventType) {
+				return true;
+			} else {
+				return false;
+			}
+		}
+
+		public override bool RemoveETPROCommand(ServerCommand command) {
+			var msg = new ETPro(command.FullCommand.Substring(1));
+
+			if (msg.Type == base64MessageType_e.MSG_POPUP) {
+				if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_POPUPS) == ExportFlags.REMOVE_POPUPS) {
+					msg = null;
+					return true;
+				}
+
+				if (msg.PopupType == MsgType.PM_DYNAMITE
+					&& (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DYNAMITEPOPUPS) == ExportFlags.REMOVE_DYNAMITEPOPUPS) {
+					msg = null;
+					return true;
+				}
+
+				if (msg.PopupType == MsgType.PM_OBJECTIVE
+					&& (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_OBJPOPUPS) == ExportFlags.REMOVE_OBJPOPUPS) {
+					msg = null;
+					return true;
+				}
+			}
+
+			if (msg.Type == base64MessageType_e.MSG_TEXT) {
+				if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_TEXTMESSAGES) == ExportFlags.REMOVE_TEXTMESSAGES) {
+					msg = null;
+					return true;
+				}
+
+				if (msg.Text == msgText_e.TEXT_REVIVED && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_REVIVED) == ExportFlags.REMOVE_REVIVED) {
+					msg = null;
+					return true;
+				}
+
+				if (msg.Text == msgText_e.TEXT_DYNAMITE_SET
+					|| msg.Text == msgText_e.TEXT_DYNAMITE_ARMING
+					|| msg.Text == msgText_e.TEXT_DYNAMITE_DEFUSING
+					|| msg.Text == msgText_e.TEXT_DYNAMITE_ARMED
+					|| msg.Text == msgText_e.TEXT_DYNAMITE_FRIENDLYOBJ) {
+					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DYNAMITE) == ExportFlags.REMOVE_DYNAMITE) {
+						msg = null;
+						return true;
+					}
+				}
+
+				if (msg.Text == msgText_e.TEXT_LANDMINE_ARMED
+					|| msg.Text == msgText_e.TEXT_LANDMINE_ARMING
+					|| msg.Text == msgText_e.TEXT_LANDMINE_CANNOT
+					|| msg.Text == msgText_e.TEXT_LANDMINE_DEFUSED
+					|| msg.Text == msgText_e.TEXT_LANDMINE_DEFUSING
+					|| msg.Text == msgText_e.TEXT_LANDMINE_REPORTED
+					|| msg.Text == msgText_e.TEXT_LANDMINE_TOOMANY) {
+					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_LANDMINE) == ExportFlags.REMOVE_LANDMINE) {
+						msg = null;
+						return true;
+					}
+				}
+
+				if (msg.Text == msgText_e.TEXT_CONSTRUCTING
+					|| msg.Text == msgText_e.TEXT_REPAIRED_MG
+					|| msg.Text == msgText_e.TEXT_WARNING_CONSTRUCTION) {
+					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_ETPROPOPUPS) == ExportFlags.REMOVE_ETPROPOPUPS) {
+						msg = null;
+						return true;
+					}
+				}
+
+				if (msg.Text == msgText_e.TEXT_SATCHEL_DISARMED
+					|| msg.Text == msgText_e.TEXT_SATCHEL_DISARMING) {
+					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SATCHELPOPUPS) == ExportFlags.REMOVE_SATCHELPOPUPS) {
+						msg = null;
+						return true;
+					}
+				}
+			}
+			msg = null;
+			return false;
+		}
+
+		public override bool RemoveServerCommand(ServerCommand command) {
+			if (command.IsETPROCommand && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_ETPROCOMMANDS) == ExportFlags.REMOVE_ETPROCOMMANDS) {
+				if (RemoveETPROCommand(command)) {
+					return true;
+				}
+			}
+
+			// remove all normal server chat messages
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SERVERCHATS) == ExportFlags.REMOVE_SERVERCHATS) {
+				return true;
+			}
+
+			// remove connection messages
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_CONNECTED) == ExportFlags.REMOVE_CONNECTED) {
+				var parts = command.FullCommand.Replace("\n", "").Split();
+				if (parts.Length > "connecte".Length && parts[(parts.Length - 1)].ToLower().Equals("connected")) {
+					return true;
+				}
+			}
+
+			// remove disconnection messages
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DISCONNECTED) == ExportFlags.REMOVE_DISCONNECTED) {
+				var parts = command.FullCommand.Replace("\n", "").Split();
+				if (parts.Length > "disconnecte".Length && parts[(parts.Length - 1)].ToLower().Equals("disconnected")) {
+					return true;
+				}
+			}
+
+			// remove all chat messages
+			if (command.IsChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_CLIENTMESSAGES) == ExportFlags.REMOVE_CLIENTMESSAGES) {
+				return true;
+			}
+			return false;
+		}
+
+		public override void OnWritePlayerState(ref PlayerState player) {
+			if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_KILLERSPREE) == ExportFlags.REMOVE_KILLERSPREE) {
+				for (int i = 0; i < player.events.Length; i++) {
+					if (player.events[i] != 0 && (player.events[i] & ~Demo.Config.EV_EVENT_BITS) == (int)ET_EventType.EV_KILLER_SPREE) {
+						player.events[i] = 0;
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Text;
+
+namespace Jalrivo.Gaming.Decoder
+{
+    public class Q3Exporter : ExporterBase
+    {
+        public Q3Exporter(IDemo demo) : base(demo) { }
+
+        public override void CutDemo()
+        {
+            base.CutDemo();
+        }
+        #region Implemented methodes
+
+        public override bool RemoveServerCommand(ServerCommand command)
+        {
+            if (command.IsServerChatMessage == true && 
+                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveServerChat) == ETExportFlags.RemoveServerChat)
+                return true;
+
+            if (command.IsServerChatMessage == true && 
+                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveConnectsDisconnects) == ETExportFlags.RemoveConnectsDisconnects)
+            {
+                string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
+                if (args.Length > "connecte".Length && args[args.Length - 1].ToLower().Equals("connected"))
+                    return true;
+            }
+
+            if (command.IsServerChatMessage == true &&
+                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveDisconnect) == ETExportFlags.RemoveDisconnect)
+            {
+                string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
+                if (args.Length > "disconnecte".Length && args[args.Length - 1].ToLower().Equals("disconnected"))
+                    return true;
+            }
+
+            if (command.IsChatMessage == true && 
+                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveChatMessages) == ETExportFlags.RemoveChatMessages)
+                return true;
+
+            return false;
+        }
+        #endregion Implemented methodes
+    }
+}
