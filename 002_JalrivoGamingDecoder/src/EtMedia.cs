@@ -592,8 +592,10 @@ namespace Jalrivo.Gaming.Decoder
         public bool remove;
     }
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public partial struct obituary_t
+    public struct obituary_t
     {
+        public const int MAX_CLIENTS = 64;
+
         public int killer;
         public int victim;
         /// <summary>
@@ -621,6 +623,60 @@ namespace Jalrivo.Gaming.Decoder
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_CLIENTS)]
         public bool[] damaged;
 
+        /// <summary>
+        /// The number of the entity that carried the obituary event.
+        /// </summary>
+        public int number;
+
+        /// <summary>
+        /// Marshalled as a 4-byte BOOL, like Entity.remove.
+        /// </summary>
+        public bool remove;
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+    public struct configString_t
+    {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8192)]
+        public string str;
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+    public struct serverCommand_t
+    {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
+        public string str;
+        public int number;
+        /// <summary>
+        /// Marshalled as a 4-byte BOOL, like Entity.remove.
+        /// </summary>
+        public bool remove;
+    }
+
+    /// <summary>
+    /// An ETPro message: the base64 text after the '*' goes in, its decoded bytes come out.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+    public struct etproMsg_t
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 512)]
+        public char[] input;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 512)]
+        public byte[] output;
+    }
+
+    /// <summary>
+    /// What to cut: startTime and stopTime are read as the type says.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+    public struct cutInfo_t
+    {
+        public SupportedGame game;
+        public int startTime;
+        public int stopTime;
+        public CutType type;
+        [MarshalAs(UnmanagedType.LPStr)]
+        public string outFilename;
     }
 
     /// <summary>
@@ -698,6 +754,36 @@ namespace Jalrivo.Gaming.Decoder
         MOD_SWAP_PLACES,
         MOD_SWITCHTEAM,
         MOD_NUM_MODS
+    }
+
+    /// <summary>
+    /// The Quake 3 causes of death the Q3 parser names, with the values the game sends.
+    /// </summary>
+    public enum Q3_MeanOfDeath
+    {
+        MOD_SHOTGUN = 1,
+        MOD_GAUNTLET = 2,
+        MOD_MACHINEGUN = 3,
+        MOD_GRENADE = 4,
+        MOD_GRENADE_SPLASH = 5,
+        MOD_ROCKET = 6,
+        MOD_ROCKET_SPLASH = 7,
+        MOD_PLASMA = 8,
+        MOD_PLASMA_SPLASH = 9,
+        MOD_RAILGUN = 10,
+        MOD_LIGHTNING = 11,
+        MOD_BFG = 12,
+        MOD_BFG_SPLASH = 13,
+        MOD_WATER = 14,
+        MOD_SLIME = 15,
+        MOD_LAVA = 16,
+        MOD_CRUSH = 17,
+        MOD_TELEFRAG = 18,
+        MOD_FALLING = 19,
+        MOD_SUICIDE = 20,
+        MOD_TARGET_LASER = 21,
+        MOD_TRIGGER_HURT = 22,
+        MOD_TELEFRAG_SPEC = 23
     }
 
     /// <summary>
@@ -864,14 +950,19 @@ namespace Jalrivo.Gaming.Decoder
     }
 
     /// <summary>
-    /// None is last, with value 3, so an unassigned CutType field defaults to Start (0), not None.
+    /// None has value 3, so an unassigned CutType field defaults to Start (0), not None. The SNAP
+    /// members name what the start and stop values of a cut count: snapshot numbers, server time
+    /// or a number of snapshots from the start.
     /// </summary>
     public enum CutType
     {
         Start,
         End,
         Both,
-        None
+        None,
+        SNAPNUMBER,
+        SNAPTIME,
+        SNAPCOUNT
     }
     /// <summary>
     /// Every value is explicit and all of them are distinct, so member order has no effect;
@@ -934,21 +1025,27 @@ namespace Jalrivo.Gaming.Decoder
     };
 
     /// <summary>
-    /// Implicit values from None = 0 to Popup = 6.
+    /// Members are the upper-cased command words. Chat messages run from 0 to 8 and server chat
+    /// messages from 10 to 18; None (9) is a command of no known word.
     /// </summary>
     public enum ServerCommandType
     { 
-        None,
-        Config,
-        Print,
-        Chat,
-        Score,
-        Tinfo,
-        Popup
+        CHAT = 0,
+        TCHAT = 1,
+        ENC_CHAT = 2,
+        ENC_TCHAT = 3,
+        VCHAT = 4,
+        VTCHAT = 5,
+        None = 9,
+        PRINT = 10,
+        CPM = 11,
+        CS = 19,
+        SC = 20,
+        TINFO = 21
     }
 
     /// <summary>
-    /// Implicit values run from Q3 = 0 to QL = 14. QUAKELIVE (4) and QL (14) are separate values.
+    /// Implicit values run from Q3 = 0 to QL = 14; None (-1) is a demo of no supported game. QUAKELIVE (4) and QL (14) are separate values.
     /// Like-named members of Protocol carry unrelated numbers (ET is 5 here and 20 there), so a
     /// cast between the two enums does not map names.
     /// </summary>
@@ -968,18 +1065,7 @@ namespace Jalrivo.Gaming.Decoder
         RTCWPRO,
         RTCWMP,
         SEMISUPPORTED,
-        QL
-        
-    }
-
-    /// <summary>
-    /// Implicit values from None = 0 to Recording = 3; an unassigned field is None.
-    /// </summary>
-    public enum DemoState
-    {
-        None,
-        Cutting,
-        Exporting,
-        Recording,        
+        QL,
+        None = -1
     }
 }

@@ -130,14 +130,44 @@ namespace Jalrivo.Gaming.Decoder
         /// <summary>
         /// Demo cutting completed
         /// </summary>
-        CutCompleted = 0x0100
+        CutCompleted = 0x0100,
+
+        /// <summary>
+        /// Demo is being exported
+        /// </summary>
+        Exporting = 0x0200,
+
+        /// <summary>
+        /// Demo is being recorded
+        /// </summary>
+        Recording = 0x0400
     }
 
-    public enum CutType
+    /// <summary>
+    /// The operation a ScanObject asks the parser manager for.
+    /// </summary>
+    public enum ScanType
     {
-        SNAPNUMBER,
-        SNAPTIME,
-        SNAPCOUNT
+        FullParse,
+        ParseHeader,
+        GetFrameCount,
+        Analyse,
+        FrameSum,
+        Cut
+    }
+
+    /// <summary>
+    /// The team a player is on: ET, RTCW and QL send 1 and 2 (Axis, Allies), Q3 sends 1 and 2
+    /// plus 10 (Red, Blue); 3 and above is a spectator.
+    /// </summary>
+    public enum Team
+    {
+        Unknown = 0,
+        Axis = 1,
+        Allies = 2,
+        Spectator = 3,
+        Red = 11,
+        Blue = 12
     }
 
     /// <summary>
@@ -171,7 +201,7 @@ namespace Jalrivo.Gaming.Decoder
         public void Dispose()
         {
             demo = null;
-            type = ScanType.FULL;
+            type = ScanType.FullParse;
         }
     }
 
@@ -282,19 +312,19 @@ namespace Jalrivo.Gaming.Decoder
         public static extern void CancelCurrentOperation();
 
         [DllImport(NativeLibrary)]
-        public static extern void ParseDemo(string demoPath, nettype_e game);
+        public static extern void ParseDemo(string demoPath, SupportedGame game);
 
         [DllImport(NativeLibrary)]
-        public static extern void CutDemo(string demoPath, nettype_e game, cutInfo_t cutInfo);
+        public static extern void CutDemo(string demoPath, SupportedGame game, cutInfo_t cutInfo);
 
         [DllImport(NativeLibrary)]
         public static extern void AnalyseDemo(string demoPath, ref int frameCount, ref int duration);
 
         [DllImport(NativeLibrary)]
-        public static extern void GetExactDemoDuration(string demoPath, ref int duration, nettype_e game);
+        public static extern void GetExactDemoDuration(string demoPath, ref int duration, SupportedGame game);
 
         [DllImport(NativeLibrary)]
-        public static extern void ParseDemoHeader(string demoPath, ref int clientNumber, ref int demoSeed, nettype_e game, String_Int_Delegate callback);
+        public static extern void ParseDemoHeader(string demoPath, ref int clientNumber, ref int demoSeed, SupportedGame game, String_Int_Delegate callback);
 
         [DllImport(NativeLibrary)]
         public static extern void InitHuffmanTable();
@@ -411,13 +441,13 @@ namespace Jalrivo.Gaming.Decoder
 
             if (_demo.DemoType == SupportedGame.ET)
             {
-                axisTeamName = GetTeamTag(Team.AXIS);
-                alliesTeamName = GetTeamTag(Team.ALLIED);
+                axisTeamName = GetTeamTag(Team.Axis);
+                alliesTeamName = GetTeamTag(Team.Allies);
             }
             else
             {
-                axisTeamName = GetTeamTag(Team.RED);
-                alliesTeamName = GetTeamTag(Team.BLUE);
+                axisTeamName = GetTeamTag(Team.Red);
+                alliesTeamName = GetTeamTag(Team.Blue);
             }
 
             _demo.TeamTags = String.Format("{0} vs {1}", alliesTeamName, axisTeamName);

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -28,7 +27,7 @@ namespace Jalrivo.Gaming.Decoder
             DecoderLibWrapper.ParseDemoHeader(_demo.DemoFullPath, ref c, ref f, _demo.DemoType, _configstringDelegate);
             _demo.ClientNumber = c;
             _demo.DemoFeed = f;
-            if (_demo.DemoType == SupportedGame.QuakeLive)
+            if (_demo.DemoType == SupportedGame.QL)
             {
                 _demo.ClientNumber = -1;
             }

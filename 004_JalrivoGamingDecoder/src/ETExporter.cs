@@ -63,8 +63,8 @@ namespace Jalrivo.Gaming.Decoder {
 		public override void OnWriteDeltaEntity(ref Entity to) {
 			if (!to.remove) {
 				// Speakers
-				if (IsEvent(ET_EventType.EV_SPEAKERSTATE, to)
-					&& ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SPEAKERS) == ExportFlags.REMOVE_SPEAKERS)) {
+				if (IsEvent(ET_EventType.EV_SHAKE, to)
+					&& ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_ScreenShake) == EditFlags.Remove_ScreenShake)) {
 					to.remove = true;
 				}
 			}
@@ -97,31 +97,31 @@ namespace Jalrivo.Gaming.Decoder {
 			var msg = new ETPro(command.FullCommand.Substring(1));
 
 			if (msg.Type == base64MessageType_e.MSG_POPUP) {
-				if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_POPUPS) == ExportFlags.REMOVE_POPUPS) {
+				if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproPopups) == EditFlags.Remove_EtproPopups) {
 					msg = null;
 					return true;
 				}
 
 				if (msg.PopupType == MsgType.PM_DYNAMITE
-					&& (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DYNAMITEPOPUPS) == ExportFlags.REMOVE_DYNAMITEPOPUPS) {
+					&& (Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproDynamitePopups) == EditFlags.Remove_EtproDynamitePopups) {
 					msg = null;
 					return true;
 				}
 
 				if (msg.PopupType == MsgType.PM_OBJECTIVE
-					&& (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_OBJPOPUPS) == ExportFlags.REMOVE_OBJPOPUPS) {
+					&& (Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproObjectivePopups) == EditFlags.Remove_EtproObjectivePopups) {
 					msg = null;
 					return true;
 				}
 			}
 
 			if (msg.Type == base64MessageType_e.MSG_TEXT) {
-				if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_TEXTMESSAGES) == ExportFlags.REMOVE_TEXTMESSAGES) {
+				if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproMessages) == EditFlags.Remove_EtproMessages) {
 					msg = null;
 					return true;
 				}
 
-				if (msg.Text == msgText_e.TEXT_REVIVED && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_REVIVED) == ExportFlags.REMOVE_REVIVED) {
+				if (msg.Text == msgText_e.TEXT_REVIVED && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproReviveMessages) == EditFlags.Remove_EtproReviveMessages) {
 					msg = null;
 					return true;
 				}
@@ -131,7 +131,7 @@ namespace Jalrivo.Gaming.Decoder {
 					|| msg.Text == msgText_e.TEXT_DYNAMITE_DEFUSING
 					|| msg.Text == msgText_e.TEXT_DYNAMITE_ARMED
 					|| msg.Text == msgText_e.TEXT_DYNAMITE_FRIENDLYOBJ) {
-					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DYNAMITE) == ExportFlags.REMOVE_DYNAMITE) {
+					if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproDynamiteMessages) == EditFlags.Remove_EtproDynamiteMessages) {
 						msg = null;
 						return true;
 					}
@@ -144,7 +144,7 @@ namespace Jalrivo.Gaming.Decoder {
 					|| msg.Text == msgText_e.TEXT_LANDMINE_DEFUSING
 					|| msg.Text == msgText_e.TEXT_LANDMINE_REPORTED
 					|| msg.Text == msgText_e.TEXT_LANDMINE_TOOMANY) {
-					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_LANDMINE) == ExportFlags.REMOVE_LANDMINE) {
+					if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproLandmineMessages) == EditFlags.Remove_EtproLandmineMessages) {
 						msg = null;
 						return true;
 					}
@@ -153,7 +153,7 @@ namespace Jalrivo.Gaming.Decoder {
 				if (msg.Text == msgText_e.TEXT_CONSTRUCTING
 					|| msg.Text == msgText_e.TEXT_REPAIRED_MG
 					|| msg.Text == msgText_e.TEXT_WARNING_CONSTRUCTION) {
-					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_ETPROPOPUPS) == ExportFlags.REMOVE_ETPROPOPUPS) {
+					if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproConstructionMessages) == EditFlags.Remove_EtproConstructionMessages) {
 						msg = null;
 						return true;
 					}
@@ -161,7 +161,7 @@ namespace Jalrivo.Gaming.Decoder {
 
 				if (msg.Text == msgText_e.TEXT_SATCHEL_DISARMED
 					|| msg.Text == msgText_e.TEXT_SATCHEL_DISARMING) {
-					if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SATCHELPOPUPS) == ExportFlags.REMOVE_SATCHELPOPUPS) {
+					if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_EtproSatchelMessages) == EditFlags.Remove_EtproSatchelMessages) {
 						msg = null;
 						return true;
 					}
@@ -172,19 +172,19 @@ namespace Jalrivo.Gaming.Decoder {
 		}
 
 		public override bool RemoveServerCommand(ServerCommand command) {
-			if (command.IsETPROCommand && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_ETPROCOMMANDS) == ExportFlags.REMOVE_ETPROCOMMANDS) {
+			if (command.IsETPROCommand && (Demo.ExportSettings.ExportFlags & EditFlags.Allow_ETPROExport) == EditFlags.Allow_ETPROExport) {
 				if (RemoveETPROCommand(command)) {
 					return true;
 				}
 			}
 
 			// remove all normal server chat messages
-			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_SERVERCHATS) == ExportFlags.REMOVE_SERVERCHATS) {
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ServerMessages) == EditFlags.Remove_ServerMessages) {
 				return true;
 			}
 
 			// remove connection messages
-			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_CONNECTED) == ExportFlags.REMOVE_CONNECTED) {
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ConnectMessages) == EditFlags.Remove_ConnectMessages) {
 				var parts = command.FullCommand.Replace("\n", "").Split();
 				if (parts.Length > "connecte".Length && parts[(parts.Length - 1)].ToLower().Equals("connected")) {
 					return true;
@@ -192,7 +192,7 @@ namespace Jalrivo.Gaming.Decoder {
 			}
 
 			// remove disconnection messages
-			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_DISCONNECTED) == ExportFlags.REMOVE_DISCONNECTED) {
+			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_DisConnectMessages) == EditFlags.Remove_DisConnectMessages) {
 				var parts = command.FullCommand.Replace("\n", "").Split();
 				if (parts.Length > "disconnecte".Length && parts[(parts.Length - 1)].ToLower().Equals("disconnected")) {
 					return true;
@@ -200,16 +200,16 @@ namespace Jalrivo.Gaming.Decoder {
 			}
 
 			// remove all chat messages
-			if (command.IsChatMessage && (Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_CLIENTMESSAGES) == ExportFlags.REMOVE_CLIENTMESSAGES) {
+			if (command.IsChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ChatMessages) == EditFlags.Remove_ChatMessages) {
 				return true;
 			}
 			return false;
 		}
 
 		public override void OnWritePlayerState(ref PlayerState player) {
-			if ((Demo.ExportSettings.ExportFlags & ExportFlags.REMOVE_KILLERSPREE) == ExportFlags.REMOVE_KILLERSPREE) {
+			if ((Demo.ExportSettings.ExportFlags & EditFlags.Remove_PickupMessages) == EditFlags.Remove_PickupMessages) {
 				for (int i = 0; i < player.events.Length; i++) {
-					if (player.events[i] != 0 && (player.events[i] & ~Demo.Config.EV_EVENT_BITS) == (int)ET_EventType.EV_KILLER_SPREE) {
+					if (player.events[i] != 0 && (player.events[i] & ~Demo.Config.EV_EVENT_BITS) == (int)ET_EventType.EV_ITEM_PICKUP) {
 						player.events[i] = 0;
 					}
 				}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Jalrivo.Gaming.Decoder;
-using Jalrivo.Gaming.Demo;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -78,8 +77,8 @@ namespace Jalrivo.Gaming.Decoder
 
         private void HandleChatMessage(ServerCommand cmd)
         {
-            if (cmd.Type != ServerCommandType.ChatAll && cmd.Type != ServerCommandType.ChatTeam &&
-                cmd.Type != ServerCommandType.EncodedChatAll && cmd.Type != ServerCommandType.EncodedChatTeam)
+            if (cmd.Type != ServerCommandType.CHAT && cmd.Type != ServerCommandType.TCHAT &&
+                cmd.Type != ServerCommandType.ENC_CHAT && cmd.Type != ServerCommandType.ENC_TCHAT)
                 return;
             string cleanCmd = cmd.FullCommand.Replace("\n", "");
             int index = cleanCmd.IndexOf("\"", 0) + 1;
@@ -91,12 +90,12 @@ namespace Jalrivo.Gaming.Decoder
 
             switch (cmd.Type)
             {
-                case ServerCommandType.VoiceChatAll:
+                case ServerCommandType.VCHAT:
                     message = (string)cmd.Data[4];
                     int.TryParse(cmd.Data[2], out playerID);
                     name = Demo.Players[playerID].CleanName;
                     break;
-                case ServerCommandType.VoiceChatTeam:
+                case ServerCommandType.VTCHAT:
                     message = (string)cmd.Data[4];
                     int.TryParse(cmd.Data[2], out playerID);
                     if (Demo.Players.ContainsKey(playerID) == false)
@@ -137,12 +136,12 @@ namespace Jalrivo.Gaming.Decoder
 
             ent.PreviousEvent = true;
 
-            if (CurrentGameState != GameStateType.Play)
+            if (CurrentGameState != GameStateType.GS_PLAYING)
                 return null;
 
-            target = ent.Obituary.target;
-            attacker = ent.Obituary.attacker;
-            Jalrivo.Gaming.Decoder.ET_MeanOfDeath mod = (Jalrivo.Gaming.Decoder.ET_MeanOfDeath)ent.Obituary.weapon;
+            target = ent.Obituary.victim;
+            attacker = ent.Obituary.killer;
+            Jalrivo.Gaming.Decoder.ET_MeanOfDeath mod = (Jalrivo.Gaming.Decoder.ET_MeanOfDeath)ent.Obituary.mod;
             if (target < 0 || target >= Demo.Config.MAX_CLIENTS)
             {
                 Console.WriteLine("CreateETPopup: target out of range", true);
@@ -266,7 +265,7 @@ namespace Jalrivo.Gaming.Decoder
                     CleanPopup = string.Format("{0} {1}.", Library.CleanString(targetName), textSim),
                     TargetID = target,
                     TargetName = targetName,
-                    Time = ent.Obituary.serverTime,
+                    Time = ent.Obituary.time,
                     TimeString = GetCurrentMissionTime(),
                     Weapon = (int)mod
                 };
@@ -445,7 +444,7 @@ namespace Jalrivo.Gaming.Decoder
                     popup.CleanPopup = string.Format("{2} {0} {3}{1}.", textSim, text, Library.CleanString(targetName), Library.CleanString(attackerName));
                     popup.TargetID = target;
                     popup.TargetName = targetName;
-                    popup.Time = ent.Obituary.serverTime;
+                    popup.Time = ent.Obituary.time;
                     popup.Weapon = (int)mod;
                     popup.TimeString = GetCurrentMissionTime();
                     return popup;
@@ -492,7 +491,7 @@ namespace Jalrivo.Gaming.Decoder
                 return;
             }
 
-            if (cmd.Type == ServerCommandType.GameStats)
+            if (cmd.Type == ServerCommandType.SC)
             {
                 ParseGameStats(cmd);
             }

@@ -26,7 +26,7 @@ namespace Jalrivo.Gaming.Decoder
             this.Stream = bw;
             this.StartTime = 0;
             this.StopTime = int.MaxValue;
-            this.Type = CutType.CopyAll;
+            this.Type = CutType.None;
             this.DoCut = true;
         }
         private bool _doCut = false;
@@ -57,8 +57,8 @@ namespace Jalrivo.Gaming.Decoder
             set { this._flags = value; }
         }
         
-        private CutType _cutType = CutType.CopyAll;
+        private CutType _cutType = CutType.None;
 
-        private EditFlags _flags = EditFlags.SaveOriginalNames;
+        private EditFlags _flags = EditFlags.None;
     }   
 }

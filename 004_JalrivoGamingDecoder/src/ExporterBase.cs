@@ -26,23 +26,23 @@ namespace Jalrivo.Gaming.Decoder
             DecoderLibWrapper.Register(
                 new Obituary_Delegate(OnWriteObituary),
                 _callbacks,
-                Callback.CB_WRITE_OBITUARY);
+                Callback.WriteObituary);
             DecoderLibWrapper.Register(
                 new Entity_Delegate(OnWriteDeltaEntity),
                 _callbacks,
-                Callback.CB_WRITE_DELTA_ENTITY);
+                Callback.WriteEntityState);
             DecoderLibWrapper.Register(
                 new PlayerState_Delegate(OnWritePlayerState),
                 _callbacks,
-                Callback.CB_WRITE_PLAYERSTATE);
+                Callback.WritePlayerState);
             DecoderLibWrapper.Register(
                 new ConfigStr_Delegate(OnWriteConfigString),
                 _callbacks,
-                Callback.CB_WRITE_CONFIG_STRING);
+                Callback.WriteConfigString);
             DecoderLibWrapper.Register(
                 new ServerCmd_Delegate(OnWriteServerCommand),
                 _callbacks,
-                Callback.CB_WRITE_SERVER_COMMAND);
+                Callback.WriteServerCommand);
         }
         private void UnRegisterCallbacks()
         {
@@ -60,12 +60,12 @@ namespace Jalrivo.Gaming.Decoder
         private bool CanWriteObituary(obituary_t to)
         {
             IPlayer attacker = null;
-            if (Demo.Players.ContainsKey(to.attacker))
-                attacker = Demo.Players[to.attacker];
+            if (Demo.Players.ContainsKey(to.killer))
+                attacker = Demo.Players[to.killer];
 
             IPlayer target = null;
-            if (Demo.Players.ContainsKey(to.target))
-                target = Demo.Players[to.target];
+            if (Demo.Players.ContainsKey(to.victim))
+                target = Demo.Players[to.victim];
 
             if (attacker == null || target == null)
                 return true;
@@ -86,7 +86,7 @@ namespace Jalrivo.Gaming.Decoder
         #region Callback handlers
         private void OnWriteObituary(ref obituary_t info)
         {
-            if ((Demo.ExportSettings.ExportFlags & ETExportFlags.DisableFragPopups) == ETExportFlags.DisableFragPopups)
+            if ((Demo.ExportSettings.ExportFlags & EditFlags.OnlyShowSelfPopups) == EditFlags.OnlyShowSelfPopups)
                 info.remove = !CanWriteObituary(info);
         }
 

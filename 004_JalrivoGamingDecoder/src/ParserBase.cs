@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -20,33 +19,33 @@ namespace Jalrivo.Gaming.Decoder
         {
             Demo = demo;
             RegisterCallbacks();
-            CurrentGameState = GameStateType.Bogus;
+            CurrentGameState = GameStateType.GS_INITIALIZE;
         }
 
         public bool IsRoundGameState()
         {
-            return CurrentGameState == GameStateType.InProgress;
+            return CurrentGameState == GameStateType.GS_PLAYING;
         }
 
         public string GetCurrentMissionTime()
         {
-            if (!Demo.ServerConfig.ContainsKey("timelimit") || Demo.DemoType == SupportedGame.QuakeLive)
+            if (!Demo.ServerConfig.ContainsKey("timelimit") || Demo.DemoType == SupportedGame.QL)
             {
                 return "";
             }
-            if (CurrentGameState == GameStateType.Intermission)
+            if (CurrentGameState == GameStateType.GS_INTERMISSION)
             {
                 return "Intermission";
             }
-            if (CurrentGameState == GameStateType.Warmup)
+            if (CurrentGameState == GameStateType.GS_WARMUP)
             {
                 return "Warmup";
             }
-            if (CurrentGameState == GameStateType.Countdown)
+            if (CurrentGameState == GameStateType.GS_WARMUP_COUNTDOWN)
             {
                 return "Countdown";
             }
-            if (CurrentGameState == GameStateType.WaitingForPlayers)
+            if (CurrentGameState == GameStateType.GS_WAITING_FOR_PLAYERS)
             {
                 return "Waiting for players";
             }
@@ -57,12 +56,12 @@ namespace Jalrivo.Gaming.Decoder
 
         private void RegisterCallbacks()
         {
-            DecoderLibWrapper.Register(new Frame_Parsed_Delegate(MessageParsed), _callbacks, Callback.MessageParsed);
-            DecoderLibWrapper.Register(new Integer_Delegate(OperationCompleted), _callbacks, Callback.OperationCompleted);
-            DecoderLibWrapper.Register(new Obituary_Delegate(ObituaryParsedFunction), _callbacks, Callback.ObituaryParsed);
+            DecoderLibWrapper.Register(new Frame_Parsed_Delegate(MessageParsed), _callbacks, Callback.FrameParsed);
+            DecoderLibWrapper.Register(new Integer_Delegate(OperationCompleted), _callbacks, Callback.OperationFinished);
+            DecoderLibWrapper.Register(new Obituary_Delegate(ObituaryParsedFunction), _callbacks, Callback.ParseObituary);
             DecoderLibWrapper.Register(new Integer_Delegate(OnServerTimeChanged), _callbacks, Callback.ServerTimeChanged);
-            DecoderLibWrapper.Register(new ConfigStr_Delegate(ConfigstringParsed), _callbacks, Callback.ConfigstringParsed);
-            DecoderLibWrapper.Register(new String_Int_Delegate(ServerCommandParsed), _callbacks, Callback.ServerCommandParsed);
+            DecoderLibWrapper.Register(new ConfigStr_Delegate(ConfigstringParsed), _callbacks, Callback.ParseConfigString);
+            DecoderLibWrapper.Register(new String_Int_Delegate(ServerCommandParsed), _callbacks, Callback.ParseServerCommand);
         }
 
         private void UnRegisterCallbacks()
@@ -93,7 +92,7 @@ namespace Jalrivo.Gaming.Decoder
             ServerTime = 0;
             LevelStarttime = 0;
             LastServerCommandNum = 0;
-            CurrentGameState = GameStateType.Bogus;
+            CurrentGameState = GameStateType.GS_INITIALIZE;
             GC.Collect();
         }
 
@@ -249,7 +248,7 @@ namespace Jalrivo.Gaming.Decoder
             {
                 Library.ResetClientEvents(ClientEnts);
             }
-            if (Demo.IsState(DemoState.QD))
+            if (Demo.IsState(DemoState.Canceled))
             {
                 DecoderLibWrapper.CancelCurrentOperation();
             }

@@ -1,7 +1,3 @@
-using Jalrivo.Gaming.Decoder.ET;
-using Jalrivo.Gaming.Decoder.Quake3;
-using Jalrivo.Gaming.Decoder.QuakeLive;
-using Jalrivo.Gaming.Decoder.RTCW;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -149,7 +145,7 @@ namespace Jalrivo.Gaming.Decoder
             if (StartDemoCut != null)
                 StartDemoCut(demo);
             DemoState temp = demo.CurrentState;
-            demo.SetDemoState(DemoState.Parsing);
+            demo.SetDemoState(DemoState.Queued);
             demo.CurrentState = temp;
             CutQueue.Enqueue(new ScanObject(demo, ScanType.Cut));
         }
@@ -223,7 +219,7 @@ namespace Jalrivo.Gaming.Decoder
                 demo.ServerConfig.Clear();
             ParseDemoHeader(demo);
             demo.CurrentFrame = 0;
-            demo.CurrentState = DemoState.HeaderParsed;
+            demo.CurrentState = DemoState.IsKnown;
         }
 
         /* Async Demo Parsing Functions */
@@ -231,7 +227,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             if (CanParse(demo, ScanType.FullParse) == false)
                 return;
-            demo.SetDemoState(DemoState.Parsing);
+            demo.SetDemoState(DemoState.Queued);
 
             if (StartDemoParsing != null)
                 StartDemoParsing(demo);
@@ -250,7 +246,7 @@ namespace Jalrivo.Gaming.Decoder
             CleanDemo(demo);
             if (CanParse(demo, ScanType.FullParse) == false)
                 return;
-            demo.SetDemoState(DemoState.Parsing);
+            demo.SetDemoState(DemoState.Queued);
 
             if (StartDemoParsing != null)
                 StartDemoParsing(demo);
@@ -267,7 +263,7 @@ namespace Jalrivo.Gaming.Decoder
         /* Sync Static Parsing Functions */
         public void ParseDemoHeader(IDemo demo)
         {
-            if (demo.IsState(DemoState.HeaderParsed))
+            if (demo.IsState(DemoState.IsKnown))
             {
                 WriteLine("Warning! ParseDemoHeader called on an already header parsed Demo!", false);
                 return;
@@ -350,9 +346,9 @@ namespace Jalrivo.Gaming.Decoder
                 case ScanType.Cut:
                     {
                         DemoState state = obj.demo.CurrentState;
-                        bool scan = obj.demo.IsState(DemoState.ScanResultAvailable);
-                        obj.demo.SetDemoState(DemoState.Writing);
-                        if (obj.demo.DemoType == SupportedGame.ET || obj.demo.DemoType == SupportedGame.ETTV)
+                        bool scan = obj.demo.IsState(DemoState.LaunchAfterCut);
+                        obj.demo.SetDemoState(DemoState.Cutting);
+                        if (obj.demo.DemoType == SupportedGame.ET)
                             using (var exporter = new ETExporter(obj.demo))
                             {
                                 exporter.CutDemo();
@@ -365,7 +361,7 @@ namespace Jalrivo.Gaming.Decoder
                         if (FinishedDemoCut != null)
                             FinishedDemoCut(obj.demo, scan);
                         obj.demo.CurrentState = state;
-                        obj.demo.SetDemoState(DemoState.ScanResultAvailable, true);
+                        obj.demo.SetDemoState(DemoState.LaunchAfterCut, true);
                         obj.demo.ReportProgress(100);
                         obj.demo.ListViewItem.DoUpdate();
                         System.GC.Collect();
@@ -373,7 +369,7 @@ namespace Jalrivo.Gaming.Decoder
                     }
                 case ScanType.FullParse:
                     {
-                        obj.demo.SetDemoState(DemoState.FullParseInProgress);
+                        obj.demo.SetDemoState(DemoState.Scanning);
 
                         if (obj.demo.FrameCount == 0)
                         {
@@ -387,12 +383,12 @@ namespace Jalrivo.Gaming.Decoder
                         {
                             if (FinishedDemoParsing != null)
                                 FinishedDemoParsing(obj.demo);
-                            obj.demo.SetDemoState(DemoState.FullParseDone);
+                            obj.demo.SetDemoState(DemoState.Scanned);
                             obj.demo.CurrentFrame = 0;
                         }
                         else
                         {
-                            if (obj.demo.DemoType == SupportedGame.ET || obj.demo.DemoType == SupportedGame.ETTV)
+                            if (obj.demo.DemoType == SupportedGame.ET)
                                 using (var parser = new ETParser(obj.demo))
                                 {
                                     parser.ParseDemo();
@@ -407,12 +403,12 @@ namespace Jalrivo.Gaming.Decoder
                                 {
                                     parser.ParseDemo();
                                 }
-                            else if (obj.demo.DemoType == SupportedGame.QuakeLive)
+                            else if (obj.demo.DemoType == SupportedGame.QL)
                                 using (var parser = new QLParser(obj.demo))
                                 {
                                     parser.ParseDemo();
                                 }
-                            obj.demo.SetDemoState(DemoState.FullParseDone);
+                            obj.demo.SetDemoState(DemoState.Scanned);
                             obj.demo.CurrentFrame = 0;
 
                             if (SQLManager != null)
@@ -430,7 +426,7 @@ namespace Jalrivo.Gaming.Decoder
                     {
                         parser.Parse();
                     }
-                    obj.demo.SetDemoState(DemoState.HeaderParsed);
+                    obj.demo.SetDemoState(DemoState.IsKnown);
                     break;
             }
             obj.Dispose();
@@ -468,12 +464,12 @@ namespace Jalrivo.Gaming.Decoder
                 WriteLine("ParseDemo() -> demo not supported", true);
                 return false;
             }
-            if (demo.IsState(DemoState.FullParseDone) && type != ScanType.Cut)
+            if (demo.IsState(DemoState.Scanned) && type != ScanType.Cut)
             {
                 WriteLine("ParseDemo() -> demo was already parsed", true);
                 return false;
             }
-            if (demo.IsState(DemoState.FullParseInProgress))
+            if (demo.IsState(DemoState.Scanning))
             {
                 WriteLine("ParseDemo() -> demo is being parsed right now", true);
                 return false;

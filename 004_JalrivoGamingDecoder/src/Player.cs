@@ -62,12 +62,12 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                int teamNum = GetIntValue(PlayerFlags.team);
+                int teamNum = GetIntValue(PlayerFlags.T);
 
                 // For some reason q3 servers update team value after e.g. connection
                 // so we cannot rely on 'teamnum' as with other games... wierd.
                 // Therefore we grab it it from 'infostring' and prase direcly.
-                if (_type == SupportedGame.OpenArena || _type == SupportedGame.Quake3Arena)
+                if (_type == SupportedGame.Q3 || _type == SupportedGame.Q3)
                 {
                     if (teamNum == 0)
                     {
@@ -88,7 +88,7 @@ namespace Jalrivo.Gaming.Decoder
 
                 if (teamNum < 3)
                 {
-                    if (_type == SupportedGame.OpenArena || _type == SupportedGame.Quake3Arena)
+                    if (_type == SupportedGame.Q3 || _type == SupportedGame.Q3)
                     {
                         // Q3 Team value needs to be corrected
                         // no idea why its different from other games
@@ -110,7 +110,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.team) > 2;
+                return GetIntValue(PlayerFlags.T) > 2;
             }
         }
 
@@ -121,7 +121,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.team) < 3;
+                return GetIntValue(PlayerFlags.T) < 3;
             }
         }
 
@@ -129,7 +129,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetBoolValue(PlayerFlags.shoutcaster);
+                return GetBoolValue(PlayerFlags.SC);
             }
         }
 
@@ -137,7 +137,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetBoolValue(PlayerFlags.tvcaster);
+                return GetBoolValue(PlayerFlags.TV);
             }
         }
 
@@ -166,14 +166,14 @@ namespace Jalrivo.Gaming.Decoder
                         {
                             userInfo.Append(key.ToString().ToLower() + "\\" + value + "\\");
                         }
-                        else if (key != PlayerFlags.name)
+                        else if (key != PlayerFlags.N)
                         {
                             userInfo.Append(key.ToString().ToLower() + "\\" + value + "\\");
                         }
                         else
                         {
                             // Want the replaced name, get it now.
-                            userInfo.Append(key.ToString().ToLower() + "\\" + _playerInfo[PlayerFlags.replacedname] + "\\");
+                            userInfo.Append(key.ToString().ToLower() + "\\" + _playerInfo[PlayerFlags.REPLACED_NAME] + "\\");
                         }
                     }
                 }
@@ -192,11 +192,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetValue(PlayerFlags.name);
+                return GetValue(PlayerFlags.N);
             }
             set
             {
-                _playerInfo[PlayerFlags.name] = value;
+                _playerInfo[PlayerFlags.N] = value;
             }
         }
 
@@ -207,11 +207,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetValue(PlayerFlags.replacedname);
+                return GetValue(PlayerFlags.REPLACED_NAME);
             }
             set
             {
-                _playerInfo[PlayerFlags.replacedname] = value;
+                _playerInfo[PlayerFlags.REPLACED_NAME] = value;
             }
         }
 
@@ -220,7 +220,7 @@ namespace Jalrivo.Gaming.Decoder
         /// </summary>
         public string CleanName
         {
-            get { return Library.CleanString(GetValue(PlayerFlags.name)); }
+            get { return Library.CleanString(GetValue(PlayerFlags.N)); }
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Jalrivo.Gaming.Decoder
         /// </summary>
         public bool Connected
         {
-            get { return GetBoolValue(PlayerFlags.connected) && _playerInfo.Count > 5; }
+            get { return GetBoolValue(PlayerFlags.CONNECTED) && _playerInfo.Count > 5; }
         }
 
         /// <summary>
@@ -238,11 +238,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.clientnum);
+                return GetIntValue(PlayerFlags.ID);
             }
             set
             {
-                _playerInfo[PlayerFlags.clientnum] = value.ToString();
+                _playerInfo[PlayerFlags.ID] = value.ToString();
             }
         }
 
@@ -253,11 +253,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.teamkills);
+                return GetIntValue(PlayerFlags.TEAMKILLS);
             }
             set
             {
-                _playerInfo[PlayerFlags.teamkills] = value.ToString();
+                _playerInfo[PlayerFlags.TEAMKILLS] = value.ToString();
             }
         }
 
@@ -268,11 +268,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.deaths);
+                return GetIntValue(PlayerFlags.DEATHS);
             }
             set
             {
-                _playerInfo[PlayerFlags.deaths] = value.ToString();
+                _playerInfo[PlayerFlags.DEATHS] = value.ToString();
             }
         }
 
@@ -283,11 +283,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.kills);
+                return GetIntValue(PlayerFlags.KILLS);
             }
             set
             {
-                _playerInfo[PlayerFlags.kills] = value.ToString();
+                _playerInfo[PlayerFlags.KILLS] = value.ToString();
             }
         }
 
@@ -298,11 +298,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.selfkills);
+                return GetIntValue(PlayerFlags.SELFKILLS);
             }
             set
             {
-                _playerInfo[PlayerFlags.selfkills] = value.ToString();
+                _playerInfo[PlayerFlags.SELFKILLS] = value.ToString();
             }
         }
 
@@ -313,11 +313,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.damgegiven);
+                return GetIntValue(PlayerFlags.DAMAGE_GIVEN);
             }
             set
             {
-                _playerInfo[PlayerFlags.damgegiven] = value.ToString();
+                _playerInfo[PlayerFlags.DAMAGE_GIVEN] = value.ToString();
             }
         }
 
@@ -328,11 +328,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.damagetaken);
+                return GetIntValue(PlayerFlags.DAMAGE_TAKEN);
             }
             set
             {
-                _playerInfo[PlayerFlags.damagetaken] = value.ToString();
+                _playerInfo[PlayerFlags.DAMAGE_TAKEN] = value.ToString();
             }
         }
 
@@ -343,11 +343,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.teamdamage);
+                return GetIntValue(PlayerFlags.TEAM_DAMAGE);
             }
             set
             {
-                _playerInfo[PlayerFlags.teamdamage] = value.ToString();
+                _playerInfo[PlayerFlags.TEAM_DAMAGE] = value.ToString();
             }
         }
 
@@ -358,11 +358,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.efficiency);
+                return GetIntValue(PlayerFlags.EFFICIENCY);
             }
             set
             {
-                _playerInfo[PlayerFlags.efficiency] = value.ToString();
+                _playerInfo[PlayerFlags.EFFICIENCY] = value.ToString();
             }
         }
 
@@ -373,11 +373,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.score);
+                return GetIntValue(PlayerFlags.SCORE);
             }
             set
             {
-                _playerInfo[PlayerFlags.score] = value.ToString();
+                _playerInfo[PlayerFlags.SCORE] = value.ToString();
             }
         }
 
@@ -388,11 +388,11 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return GetIntValue(PlayerFlags.gibs);
+                return GetIntValue(PlayerFlags.GIBS);
             }
             set
             {
-                _playerInfo[PlayerFlags.gibs] = value.ToString();
+                _playerInfo[PlayerFlags.GIBS] = value.ToString();
             }
         }
 
@@ -401,7 +401,7 @@ namespace Jalrivo.Gaming.Decoder
         #region Fields
 
         private Dictionary<PlayerFlags, string> _playerInfo = new Dictionary<PlayerFlags, string>();
-        private SupportedGame _type = SupportedGame.LoadingDemo;
+        private SupportedGame _type = SupportedGame.None;
 
         #endregion
 
@@ -416,19 +416,19 @@ namespace Jalrivo.Gaming.Decoder
         {
             _type = type;
 
-            _playerInfo[PlayerFlags.kills] = "0";
-            _playerInfo[PlayerFlags.teamkills] = "0";
-            _playerInfo[PlayerFlags.deaths] = "0";
-            _playerInfo[PlayerFlags.clientnum] = clientNum.ToString();
-            _playerInfo[PlayerFlags.connected] = "0";
-            _playerInfo[PlayerFlags.selfkills] = "0";
-            _playerInfo[PlayerFlags.damgegiven] = "0";
-            _playerInfo[PlayerFlags.damagetaken] = "0";
-            _playerInfo[PlayerFlags.teamdamage] = "0";
-            _playerInfo[PlayerFlags.efficiency] = "0";
-            _playerInfo[PlayerFlags.score] = "0";
-            _playerInfo[PlayerFlags.gibs] = "0";
-            _playerInfo[PlayerFlags.replacedname] = "";
+            _playerInfo[PlayerFlags.KILLS] = "0";
+            _playerInfo[PlayerFlags.TEAMKILLS] = "0";
+            _playerInfo[PlayerFlags.DEATHS] = "0";
+            _playerInfo[PlayerFlags.ID] = clientNum.ToString();
+            _playerInfo[PlayerFlags.CONNECTED] = "0";
+            _playerInfo[PlayerFlags.SELFKILLS] = "0";
+            _playerInfo[PlayerFlags.DAMAGE_GIVEN] = "0";
+            _playerInfo[PlayerFlags.DAMAGE_TAKEN] = "0";
+            _playerInfo[PlayerFlags.TEAM_DAMAGE] = "0";
+            _playerInfo[PlayerFlags.EFFICIENCY] = "0";
+            _playerInfo[PlayerFlags.SCORE] = "0";
+            _playerInfo[PlayerFlags.GIBS] = "0";
+            _playerInfo[PlayerFlags.REPLACED_NAME] = "";
 
             if ((infoString == null) || (infoString == string.Empty))
             {
@@ -452,19 +452,19 @@ namespace Jalrivo.Gaming.Decoder
         public Player(SupportedGame type)
         {
             _type = type;
-            _playerInfo[PlayerFlags.kills] = "0";
-            _playerInfo[PlayerFlags.teamkills] = "0";
-            _playerInfo[PlayerFlags.deaths] = "0";
-            _playerInfo[PlayerFlags.clientnum] = "-1";
-            _playerInfo[PlayerFlags.connected] = "0";
-            _playerInfo[PlayerFlags.selfkills] = "0";
-            _playerInfo[PlayerFlags.damgegiven] = "0";
-            _playerInfo[PlayerFlags.damagetaken] = "0";
-            _playerInfo[PlayerFlags.teamdamage] = "0";
-            _playerInfo[PlayerFlags.efficiency] = "0";
-            _playerInfo[PlayerFlags.score] = "0";
-            _playerInfo[PlayerFlags.gibs] = "0";
-            _playerInfo[PlayerFlags.replacedname] = "";
+            _playerInfo[PlayerFlags.KILLS] = "0";
+            _playerInfo[PlayerFlags.TEAMKILLS] = "0";
+            _playerInfo[PlayerFlags.DEATHS] = "0";
+            _playerInfo[PlayerFlags.ID] = "-1";
+            _playerInfo[PlayerFlags.CONNECTED] = "0";
+            _playerInfo[PlayerFlags.SELFKILLS] = "0";
+            _playerInfo[PlayerFlags.DAMAGE_GIVEN] = "0";
+            _playerInfo[PlayerFlags.DAMAGE_TAKEN] = "0";
+            _playerInfo[PlayerFlags.TEAM_DAMAGE] = "0";
+            _playerInfo[PlayerFlags.EFFICIENCY] = "0";
+            _playerInfo[PlayerFlags.SCORE] = "0";
+            _playerInfo[PlayerFlags.GIBS] = "0";
+            _playerInfo[PlayerFlags.REPLACED_NAME] = "";
         }
 
         #endregion
@@ -522,12 +522,12 @@ namespace Jalrivo.Gaming.Decoder
             {
                 _playerInfo.Clear();
             }
-            _playerInfo[PlayerFlags.connected] = "0";
+            _playerInfo[PlayerFlags.CONNECTED] = "0";
         }
 
         private void OnPlayerConnect()
         {
-            _playerInfo[PlayerFlags.connected] = "1";
+            _playerInfo[PlayerFlags.CONNECTED] = "1";
         }
 
         private bool GetBoolValue(PlayerFlags flag)

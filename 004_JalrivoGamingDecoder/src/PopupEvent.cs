@@ -1,4 +1,3 @@
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {

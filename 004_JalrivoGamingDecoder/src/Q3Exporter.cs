@@ -16,11 +16,11 @@ namespace Jalrivo.Gaming.Decoder
         public override bool RemoveServerCommand(ServerCommand command)
         {
             if (command.IsServerChatMessage == true && 
-                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveServerChat) == ETExportFlags.RemoveServerChat)
+                (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ServerMessages) == EditFlags.Remove_ServerMessages)
                 return true;
 
             if (command.IsServerChatMessage == true && 
-                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveConnectsDisconnects) == ETExportFlags.RemoveConnectsDisconnects)
+                (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ConnectMessages) == EditFlags.Remove_ConnectMessages)
             {
                 string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
                 if (args.Length > "connecte".Length && args[args.Length - 1].ToLower().Equals("connected"))
@@ -28,7 +28,7 @@ namespace Jalrivo.Gaming.Decoder
             }
 
             if (command.IsServerChatMessage == true &&
-                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveDisconnect) == ETExportFlags.RemoveDisconnect)
+                (Demo.ExportSettings.ExportFlags & EditFlags.Remove_DisConnectMessages) == EditFlags.Remove_DisConnectMessages)
             {
                 string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
                 if (args.Length > "disconnecte".Length && args[args.Length - 1].ToLower().Equals("disconnected"))
@@ -36,7 +36,7 @@ namespace Jalrivo.Gaming.Decoder
             }
 
             if (command.IsChatMessage == true && 
-                (Demo.ExportSettings.ExportFlags & ETExportFlags.RemoveChatMessages) == ETExportFlags.RemoveChatMessages)
+                (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ChatMessages) == EditFlags.Remove_ChatMessages)
                 return true;
 
             return false;

@@ -43,7 +43,7 @@ namespace Jalrivo.Gaming.Decoder
 
             switch (cmd.Type)
             {
-                case ServerCommandType.Chat:
+                case ServerCommandType.VCHAT:
 
                     if (chatparts.Length > 4)
                     {
@@ -60,7 +60,7 @@ namespace Jalrivo.Gaming.Decoder
                     }
 
                     break;
-                case ServerCommandType.TeamChat:
+                case ServerCommandType.VTCHAT:
                     if (chatparts.Length > 4)
                     {
                         strParsedCommand = chatparts[4];
@@ -75,11 +75,11 @@ namespace Jalrivo.Gaming.Decoder
                         senderName = Demo.Players[clientNum].CleanName;
                     }
                     break;
-                case ServerCommandType.RedTeamChat:
+                case ServerCommandType.CHAT:
                     strParsedCommand = fullString.Replace("chat", "").Replace("\"", "").Replace("\x19", "");
                     senderName = string.Empty;
                     break;
-                case ServerCommandType.BlueTeamChat:
+                case ServerCommandType.TCHAT:
                     strParsedCommand = fullString.Replace("tchat", "").Replace("\"", "").Replace("\x19", "");
                     senderName = string.Empty;
                     break;
@@ -119,9 +119,9 @@ namespace Jalrivo.Gaming.Decoder
 
             ent.PreviousEvent = true;
 
-            int targetID = ent.Obituary.target;
-            int killerID = ent.Obituary.attacker;
-            Q3_MeanOfDeath weapon = (Q3_MeanOfDeath)ent.Obituary.weapon;
+            int targetID = ent.Obituary.victim;
+            int killerID = ent.Obituary.killer;
+            Q3_MeanOfDeath weapon = (Q3_MeanOfDeath)ent.Obituary.mod;
 
             if (targetID < 0 || targetID >= Demo.Config.MAX_CLIENTS)
             {
@@ -223,7 +223,7 @@ namespace Jalrivo.Gaming.Decoder
                                                deathString);
                 popup.TargetID = targetID;
                 popup.TargetName = targetName;
-                popup.Time = ent.Obituary.serverTime;
+                popup.Time = ent.Obituary.time;
                 popup.Weapon = (int)weapon;
                 return popup;
             }
@@ -325,7 +325,7 @@ namespace Jalrivo.Gaming.Decoder
                                                    Library.CleanString(attackerName));
                     popup.TargetID = targetID;
                     popup.TargetName = targetName;
-                    popup.Time = ent.Obituary.serverTime;
+                    popup.Time = ent.Obituary.time;
                     popup.Weapon = (int)weapon;
                     return popup;
                 }

@@ -1,5 +1,4 @@
 using System;
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -24,7 +23,7 @@ namespace Jalrivo.Gaming.Decoder
             int.TryParse(t[1], out p);
             cmd.Message = text.Replace("\x19", "");
             cmd.Name = string.Empty;
-            cmd.GameState = GameStateType.Bogus;
+            cmd.GameState = GameStateType.GS_INITIALIZE;
             if (!Demo.ChatList.ContainsKey(cmd.Number))
             {
                 cmd.TimeString = "";
@@ -44,7 +43,7 @@ namespace Jalrivo.Gaming.Decoder
             }
             cmd.Message = text.Replace("\x19", "");
             cmd.Name = "Server";
-            cmd.GameState = GameStateType.Bogus;
+            cmd.GameState = GameStateType.GS_INITIALIZE;
             if (!Demo.ChatList.ContainsKey(cmd.Number))
             {
                 cmd.TimeString = "";

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -78,8 +77,8 @@ namespace Jalrivo.Gaming.Decoder
 
         private void HandleChatMessage(ServerCommand cmd)
         {
-            if (cmd.Type != ServerCommandType.H && cmd.Type != ServerCommandType.I &&
-                cmd.Type != ServerCommandType.ST && cmd.Type != ServerCommandType.TT)
+            if (cmd.Type != ServerCommandType.CHAT && cmd.Type != ServerCommandType.TCHAT &&
+                cmd.Type != ServerCommandType.ENC_CHAT && cmd.Type != ServerCommandType.ENC_TCHAT)
             {
                 return;
             }
@@ -87,7 +86,7 @@ namespace Jalrivo.Gaming.Decoder
             int startIndex = str.IndexOf("\"", 0) + 1;
             int endIndex = str.LastIndexOf("\"");
             cmd.Message = str.Substring(startIndex, endIndex - startIndex);
-            cmd.GameState = IsRoundGameState() ? GameStateType.InProgress : GameStateType.Bogus;
+            cmd.GameState = IsRoundGameState() ? GameStateType.GS_PLAYING : GameStateType.GS_INITIALIZE;
             if (!Demo.ChatList.ContainsKey(cmd.Number))
             {
                 cmd.TimeString = GetCurrentMissionTime();
@@ -107,7 +106,7 @@ namespace Jalrivo.Gaming.Decoder
             }
             cmd.Message = text.Replace("[lof]", "").Replace("[lon]", "");
             cmd.Name = "Server";
-            cmd.GameState = IsRoundGameState() ? GameStateType.InProgress : GameStateType.Bogus;
+            cmd.GameState = IsRoundGameState() ? GameStateType.GS_PLAYING : GameStateType.GS_INITIALIZE;
             if (!Demo.ChatList.ContainsKey(cmd.Number))
             {
                 cmd.TimeString = GetCurrentMissionTime();
@@ -129,7 +128,7 @@ namespace Jalrivo.Gaming.Decoder
             {
                 HandleServerChatMessage(cmd);
             }
-            else if (cmd.Type == ServerCommandType.pq)
+            else if (cmd.Type == ServerCommandType.SC)
             {
                 ParseGameStats(cmd);
             }

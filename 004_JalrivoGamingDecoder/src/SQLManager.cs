@@ -7,7 +7,7 @@ using System.Diagnostics;
 namespace Jalrivo.Gaming.Decoder {
 	public class SQLManager : IDisposable {
 		private SQLiteConnection _conn = null;
-		private FileInfo _dbpath = new FileInfo("database\\demoDatabase.db3");
+		private FileInfo _dbpath = new FileInfo(Path.Combine("database", "demoDatabase.db3"));
 
 		public static bool IsDBAvailable {
 			get;
@@ -63,7 +63,7 @@ namespace Jalrivo.Gaming.Decoder {
 		/// </summary>
 		/// <param name="demo">Demo object to store</param>
 		public void Demo2DB(IDemo demo) {
-			if (demo == null || !demo.IsState(DemoState.COMPLETE)){
+			if (demo == null || !demo.IsState(DemoState.Scanned)){
 				return;
 			}
 

@@ -1,5 +1,4 @@
 using System;
-using Jalrivo.Gaming.DecoderSDK;
 
 namespace Jalrivo.Gaming.Decoder
 {
@@ -9,7 +8,7 @@ namespace Jalrivo.Gaming.Decoder
         private string _msg = string.Empty;
         private string _name = string.Empty;
         private bool _write = true;
-        private ServerCommandType _type = ServerCommandType.Unknown;
+        private ServerCommandType _type = ServerCommandType.None;
         private string _time = string.Empty;
 
         public string FullCommand
@@ -47,7 +46,7 @@ namespace Jalrivo.Gaming.Decoder
 
         public ServerCommand(string command, int number)
         {
-            GameState = GameStateType.Bogus;
+            GameState = GameStateType.GS_INITIALIZE;
             _cmd = command;
             Number = number;
             _write = true;
@@ -60,7 +59,7 @@ namespace Jalrivo.Gaming.Decoder
             Data = null;
         }
 
-        public bool IsConfigString { get { return Type == ServerCommandType.cs; } }
+        public bool IsConfigString { get { return Type == ServerCommandType.CS; } }
         public bool IsChatMessage { get { return (int)Type >= 0 && (int)Type < 9; } }
         public bool IsServerChatMessage { get { return (int)Type > 9 && (int)Type < 19; } }
         public bool IsETPROCommand { get { return FullCommand[0] == '*'; } }
@@ -77,14 +76,14 @@ namespace Jalrivo.Gaming.Decoder
                 string command = Data[0].ToUpper().Trim();
                 if (!Enum.IsDefined(typeof(ServerCommandType), command))
                 {
-                    _type = ServerCommandType.Unknown;
+                    _type = ServerCommandType.None;
                     return;
                 }
                 _type = (ServerCommandType)Enum.Parse(typeof(ServerCommandType), command);
             }
             else
             {
-                _type = ServerCommandType.Unknown;
+                _type = ServerCommandType.None;
             }
         }
     }
