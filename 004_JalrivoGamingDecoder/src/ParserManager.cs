@@ -381,6 +381,7 @@ namespace Jalrivo.Gaming.Decoder
 
                         if (LoadCachedData(obj.demo) == true)
                         {
+                            new TeamInfo(obj.demo).Parse();
                             if (FinishedDemoParsing != null)
                                 FinishedDemoParsing(obj.demo);
                             obj.demo.SetDemoState(DemoState.Scanned);
@@ -408,6 +409,7 @@ namespace Jalrivo.Gaming.Decoder
                                 {
                                     parser.ParseDemo();
                                 }
+                            new TeamInfo(obj.demo).Parse();
                             obj.demo.SetDemoState(DemoState.Scanned);
                             obj.demo.CurrentFrame = 0;
 
@@ -426,6 +428,7 @@ namespace Jalrivo.Gaming.Decoder
                     {
                         parser.Parse();
                     }
+                    new TeamInfo(obj.demo).Parse();
                     obj.demo.SetDemoState(DemoState.IsKnown);
                     break;
             }
