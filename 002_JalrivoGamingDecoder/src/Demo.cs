@@ -48,7 +48,7 @@ namespace Jalrivo.Gaming.Decoder
 
         public bool IsMotdSlot(int idx)
         {
-            return (idx >= Config.CS_MOTD && idx < Config.CS_MOTD + 5);
+            return (Config.CS_MOTD >= 0 && idx >= Config.CS_MOTD && idx < Config.CS_MOTD + 5);
         }
 
         public bool IsState(DemoState state)

@@ -439,7 +439,7 @@ namespace Jalrivo.Gaming.Decoder
             string axisTeamName;
             string alliesTeamName;
 
-            if (_demo.DemoType == SupportedGame.ET)
+            if (_demo.DemoType != SupportedGame.Q3)
             {
                 axisTeamName = GetTeamTag(Team.Axis);
                 alliesTeamName = GetTeamTag(Team.Allies);

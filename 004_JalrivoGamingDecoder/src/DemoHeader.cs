@@ -33,7 +33,7 @@ namespace Jalrivo.Gaming.Decoder
             }
             if (_motdBuilder.Length > 2)
             {
-                _motdBuilder.Remove(_motdBuilder.Length - 2, 2);
+                _motdBuilder.Remove(_motdBuilder.Length - Environment.NewLine.Length, Environment.NewLine.Length);
             }
             _demo.ServerMotd = _motdBuilder.ToString();
         }
