@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Jalrivo.Gaming.Decoder;
+using Xunit;
+
+namespace Jalrivo.Tests
+{
+    /// <summary>
+    /// The library's jobs through ParserManager as the programs call it, on the sample recordings
+    /// and the native decoder's stand-in.
+    /// </summary>
+    public class ParserJobsTests
+    {
+        internal static readonly SQLManager Sql = new SQLManager(null);
+        internal static readonly ParserManager Parser = new ParserManager(null, Sql);
+
+        internal class Row : IListViewItem
+        {
+            public int Updates;
+            public void DoUpdate() { Updates++; }
+        }
+
+        internal static string Sample(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "demos", name);
+        }
+
+        internal static Demo FreshDemo(string path)
+        {
+            var demo = new Demo(path) { ListViewItem = new Row() };
+            demo.MD5Hash = Library.ComputeMD5Hash(demo.DemoFullPath);
+            Sql.DeleteFromCache(demo);
+            return demo;
+        }
+
+        internal static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+                Thread.Sleep(50);
+            Assert.True(done());
+        }
+
+        internal static Demo FullParse(string path)
+        {
+            var demo = FreshDemo(path);
+            Parser.ParseDemoHeader(demo);
+            Parser.FullParseDemo(demo);
+            WaitFor(() => demo.IsState(DemoState.Scanned));
+            return demo;
+        }
+
+        [Fact]
+        public void HeaderParseReadsServerPlayersAndMotd()
+        {
+            var demo = FreshDemo(Sample("etpro_supply.dm_84"));
+
+            Parser.ParseDemoHeader(demo);
+
+            Assert.True(demo.IsState(DemoState.IsKnown));
+            Assert.Equal("^1=AX= ^7vs ^4[AL] ^7Cup Server", demo.ServerName);
+            Assert.Equal("supply", demo.ServerMap);
+            Assert.Equal("etpro", demo.ServerMod);
+            Assert.Equal("ET 2.60b linux-i386 May  8 2006", demo.ServerVersion);
+            Assert.Equal("Cup 5on5 Config", demo.ServerCfg);
+            Assert.Equal(0, demo.ClientNumber);
+            Assert.Equal(7, demo.Players.Count);
+            Assert.Equal("^3Welcome to the Cup Server" + Environment.NewLine + "^7Rules: no spawn camping, no sniper-only teams", demo.ServerMotd);
+            Assert.Equal("[AL] vs =AX=", demo.TeamTags);
+        }
+
+        [Fact]
+        public void OtherGamesHaveNoMotdAndTagsByTheirTeams()
+        {
+            var q3 = FreshDemo(Sample("q3_ctf_q3ctf1.dm_68"));
+            var rtcw = FreshDemo(Sample("rtcw_beach.dm_60"));
+
+            Parser.ParseDemoHeader(q3);
+            Parser.ParseDemoHeader(rtcw);
+
+            Assert.Equal("", q3.ServerMotd);
+            Assert.Equal("<BL> vs =RD=", q3.TeamTags);
+            Assert.Equal("(DR) vs |SS|", rtcw.TeamTags);
+        }
+
+        [Fact]
+        public void AnalyseCountsFramesAndLength()
+        {
+            var demo = FreshDemo(Sample("etpro_supply.dm_84"));
+
+            Parser.AnalyseDemo(demo);
+
+            Assert.Equal(30, demo.FrameCount);
+            Assert.Equal("0:50", demo.DemoLength);
+        }
+
+        [Fact]
+        public void FullParseOfEtCountsKillsChatStatsAndStoresTheResult()
+        {
+            var demo = FullParse(Sample("etpro_supply.dm_84"));
+
+            IPlayer zeta = demo.Players[0], bolt = demo.Players[1], rook = demo.Players[3];
+            Assert.Equal(3, zeta.Kills);
+            Assert.Equal(520, zeta.DamageGiven);
+            Assert.Equal(1, bolt.TeamKills);
+            Assert.Equal(1, rook.SelfKills);
+            Assert.Equal(8, demo.FragMessages.Count);
+            Assert.Equal("[AL]Rook was killed by =AX=Zeta's MP40.", demo.FragMessages[0].CleanPopup);
+            Assert.Contains("fell to his death", demo.FragMessages[5].CleanPopup);
+            var chat = demo.ChatList.Values.Single(c => c.Number == 10);
+            Assert.Equal("=AX=Zeta: ^3push the gate, I cover", chat.Message);
+            Assert.Equal("9:58", chat.TimeString);
+            Assert.Equal(GameStateType.GS_PLAYING, chat.GameState);
+            Assert.Equal("[AL] vs =AX=", demo.TeamTags);
+            Assert.True(Sql.DemoExist(demo));
+        }
+
+        [Theory]
+        [InlineData("ettv_radar.tv_84", 7, 7, "-KoR- vs oRb")]
+        [InlineData("q3_ctf_q3ctf1.dm_68", 7, 8, "<BL> vs =RD=")]
+        [InlineData("rtcw_beach.dm_60", 0, 6, "(DR) vs |SS|")]
+        [InlineData("ql_campgrounds.dm_73", 0, 6, "~Ice~ vs `Fx`")]
+        public void FullParseOfEachGameFindsFragsChatAndTags(string sample, int frags, int chat, string tags)
+        {
+            var demo = FullParse(Sample(sample));
+
+            Assert.Equal(frags, demo.FragMessages.Count);
+            Assert.Equal(chat, demo.ChatList.Count);
+            Assert.Equal(tags, demo.TeamTags);
+        }
+
+        [Fact]
+        public void CancelStopsTheParseAndNothingIsCached()
+        {
+            var demo = FreshDemo(Sample("etpro_supply.dm_84"));
+            demo.ProgressChanged += (d, percent) =>
+            {
+                if (d.CurrentFrame == 5 && !d.IsState(DemoState.Canceled))
+                    d.SetDemoState(DemoState.Canceled);
+            };
+
+            Parser.FullParseDemo(demo);
+            WaitFor(() => demo.IsState(DemoState.Canceled) && !demo.IsState(DemoState.Scanning));
+            Thread.Sleep(300);
+
+            Assert.False(demo.IsState(DemoState.Scanned));
+            Assert.True(demo.CurrentFrame < 10);
+            Assert.False(Sql.DemoExist(demo));
+        }
+
+        [Fact]
+        public void SecondParseOfTheSameRecordingComesFromTheCache()
+        {
+            var first = FullParse(Sample("q3_ctf_q3ctf1.dm_68"));
+
+            var second = new Demo(first.DemoFullPath) { ListViewItem = new Row() };
+            Parser.FullParseDemo(second);
+            WaitFor(() => second.IsState(DemoState.Scanned));
+
+            Assert.Equal(first.MD5Hash, second.MD5Hash);
+            Assert.Equal(first.FragMessages.Select(f => f.Popup), second.FragMessages.Select(f => f.Popup));
+            Assert.Equal(first.Players[0].Kills, second.Players[0].Kills);
+            Assert.Equal(first.TeamTags, second.TeamTags);
+            Assert.Empty(second.ServerConfig);
+        }
+    }
+}
