@@ -186,7 +186,7 @@ namespace Jalrivo.Gaming.Decoder {
 			// remove connection messages
 			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ConnectMessages) == EditFlags.Remove_ConnectMessages) {
 				var parts = command.FullCommand.Replace("\n", "").Split();
-				if (parts.Length > "connecte".Length && parts[(parts.Length - 1)].ToLower().Equals("connected")) {
+				if (parts.Length > 1 && parts[(parts.Length - 1)].Trim('"').ToLower().Equals("connected")) {
 					return true;
 				}
 			}
@@ -194,7 +194,7 @@ namespace Jalrivo.Gaming.Decoder {
 			// remove disconnection messages
 			if (command.IsServerChatMessage && (Demo.ExportSettings.ExportFlags & EditFlags.Remove_DisConnectMessages) == EditFlags.Remove_DisConnectMessages) {
 				var parts = command.FullCommand.Replace("\n", "").Split();
-				if (parts.Length > "disconnecte".Length && parts[(parts.Length - 1)].ToLower().Equals("disconnected")) {
+				if (parts.Length > 1 && parts[(parts.Length - 1)].Trim('"').ToLower().Equals("disconnected")) {
 					return true;
 				}
 			}

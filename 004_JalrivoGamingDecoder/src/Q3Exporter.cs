@@ -23,7 +23,7 @@ namespace Jalrivo.Gaming.Decoder
                 (Demo.ExportSettings.ExportFlags & EditFlags.Remove_ConnectMessages) == EditFlags.Remove_ConnectMessages)
             {
                 string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
-                if (args.Length > "connecte".Length && args[args.Length - 1].ToLower().Equals("connected"))
+                if (args.Length > 1 && args[args.Length - 1].Trim('"').ToLower().Equals("connected"))
                     return true;
             }
 
@@ -31,7 +31,7 @@ namespace Jalrivo.Gaming.Decoder
                 (Demo.ExportSettings.ExportFlags & EditFlags.Remove_DisConnectMessages) == EditFlags.Remove_DisConnectMessages)
             {
                 string[] args = command.FullCommand.Replace("\n", "").Split(new char[0]);
-                if (args.Length > "disconnecte".Length && args[args.Length - 1].ToLower().Equals("disconnected"))
+                if (args.Length > 1 && args[args.Length - 1].Trim('"').ToLower().Equals("disconnected"))
                     return true;
             }
 
