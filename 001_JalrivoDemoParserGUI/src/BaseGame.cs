@@ -136,7 +136,7 @@ namespace Jalrivo.DemoParser.GUI
                     this.windowHandle = FindWindow(null, "ET Console");
                     this.mainWindowHandle = FindWindow(null, "Enemy Territory");
                     break;
-                case SupportedGame.Quake3:
+                case SupportedGame.Q3:
                     this.windowHandle = FindWindow(null, "Quake 3 Console");
                     this.mainWindowHandle = FindWindow(null, "Quake 3: Arena");
                     break;
@@ -275,7 +275,7 @@ namespace Jalrivo.DemoParser.GUI
         {
             // Expects a saved, existing Path. Example: Path C:\Games\ET with ServerMod etmain
             // gives C:\Games\ET\etmain\demos.
-            return new DirectoryInfo(this.Path.FullName + "\\" + demo.ServerMod + "\\demos");
+            return new DirectoryInfo(System.IO.Path.Combine(this.Path.FullName, demo.ServerMod, "demos"));
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace Jalrivo.DemoParser.GUI
 
             // Output goes to an Ultraviolet subfolder of the mod's demos folder, which is created
             // when it is missing.
-            var ultraviolet = new DirectoryInfo(this.Path.FullName + "\\" + demo.ServerMod + "\\demos\\Ultraviolet\\");
+            var ultraviolet = new DirectoryInfo(System.IO.Path.Combine(this.Path.FullName, demo.ServerMod, "demos", "Ultraviolet"));
 
             if (!ultraviolet.Exists)
             {
@@ -311,7 +311,7 @@ namespace Jalrivo.DemoParser.GUI
             // The prefix goes before the demo name: fragInfo x_, DemoName m1 and DemoExtension .dm
             // give ...\demos\Ultraviolet\x_m1.dm. Only a FileInfo is built here, and the file
             // itself is not created.
-            return new FileInfo(this.Path.FullName + "\\" + demo.ServerMod + "\\demos\\Ultraviolet\\" + fragInfo + demo.DemoName + demo.DemoExtension);
+            return new FileInfo(System.IO.Path.Combine(this.Path.FullName, demo.ServerMod, "demos", "Ultraviolet", fragInfo + demo.DemoName + demo.DemoExtension));
         }
 
         /// <summary>
@@ -331,13 +331,13 @@ namespace Jalrivo.DemoParser.GUI
                 return null;
             }
 
-            var ultraviolet = new DirectoryInfo(this.Path.FullName + "\\" + demo.ServerMod + "\\demos\\Ultraviolet\\");
+            var ultraviolet = new DirectoryInfo(System.IO.Path.Combine(this.Path.FullName, demo.ServerMod, "demos", "Ultraviolet"));
             if (!ultraviolet.Exists)
             {
                 ultraviolet.Create();
             }
 
-            return new FileInfo(this.Path.FullName + "\\" + demo.ServerMod + "\\demos\\Ultraviolet\\" + cutInfo + demo.DemoName + demo.DemoExtension);
+            return new FileInfo(System.IO.Path.Combine(this.Path.FullName, demo.ServerMod, "demos", "Ultraviolet", cutInfo + demo.DemoName + demo.DemoExtension));
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Jalrivo.DemoParser.GUI
             }
 
             // Example: Path C:\Games\ET with the executable name ET.exe gives C:\Games\ET\ET.exe.
-            return new FileInfo(this.Path.FullName + "\\" + this._exeName);
+            return new FileInfo(System.IO.Path.Combine(this.Path.FullName, this._exeName));
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace Jalrivo.DemoParser.GUI
             }
 
             // The mod folder, for example etmain, must exist directly under the game folder.
-            if (!new DirectoryInfo(this.Path.FullName + "\\" + this.ModName).Exists)
+            if (!new DirectoryInfo(System.IO.Path.Combine(this.Path.FullName, this.ModName)).Exists)
             {
                 MessageBox.Show("Unsupported Mod! Please install the following mod to view this demo: " + this.ModName);
                 return;
@@ -509,7 +509,7 @@ namespace Jalrivo.DemoParser.GUI
 
             // Checked here too, because a game that is already running skips the mod check in
             // StartGame.
-            if (!new DirectoryInfo(this.Path.FullName + "\\" + this.ModName).Exists)
+            if (!new DirectoryInfo(System.IO.Path.Combine(this.Path.FullName, this.ModName)).Exists)
             {
                 MessageBox.Show("Unsupported Mod! Please install the following mod to view this demo: " + this.ModName);
                 return;
@@ -538,7 +538,7 @@ namespace Jalrivo.DemoParser.GUI
 
                 // The copy keeps the original file name. For DemoName m1 and DemoExtension .dm,
                 // the target is ...\etmain\demos\m1.dm.
-                FileInfo destination = new FileInfo(this.GetDemoPath(demo).FullName + "\\" + demo.DemoName + demo.DemoExtension);
+                FileInfo destination = new FileInfo(System.IO.Path.Combine(this.GetDemoPath(demo).FullName, demo.DemoName + demo.DemoExtension));
 
                 // An existing file of that name is used as it is and is not overwritten.
                 if (!destination.Exists)

@@ -79,7 +79,7 @@ namespace Jalrivo.DemoParser.GUI
 
         private void ProgressChanged(IDemo demo, int percent)
         {
-            if (demo.IsState(DemoState.Analyzed) || demo.IsState(DemoState.ImportedFromSQL))
+            if (demo.IsState(DemoState.Scanned))
             {
                 this.OldPercent = 0;
             }

@@ -195,13 +195,13 @@ namespace Jalrivo.DemoParser.GUI
         {
             switch (Demo.ExportSettings.Type)
             {
-                case CutType.SNAP_BY_TIME:
+                case CutType.SNAPTIME:
                     cmbType.SelectedIndex = 0;
                     break;
-                case CutType.SNAP_BY_NUMBER:
+                case CutType.SNAPNUMBER:
                     cmbType.SelectedIndex = 1;
                     break;
-                case CutType.SNAP_BY_COUNT:
+                case CutType.SNAPCOUNT:
                     cmbType.SelectedIndex = 2;
                     break;
             }
@@ -215,7 +215,7 @@ namespace Jalrivo.DemoParser.GUI
 
             _initializing = true;
 
-            grpEtpro.Visible = (Demo.DemoType == SupportedGame.Quake3 && Demo.ServerMod.ToLower().Equals("etpro"));
+            grpEtpro.Visible = (Demo.DemoType == SupportedGame.ET && Demo.ServerMod.ToLower().Equals("etpro"));
 
             InitPlayers();
 
@@ -284,13 +284,13 @@ namespace Jalrivo.DemoParser.GUI
             switch (cmbType.SelectedIndex)
             {
                 case 0:
-                    Demo.ExportSettings.Type = CutType.SNAP_BY_TIME;
+                    Demo.ExportSettings.Type = CutType.SNAPTIME;
                     break;
                 case 1:
-                    Demo.ExportSettings.Type = CutType.SNAP_BY_NUMBER;
+                    Demo.ExportSettings.Type = CutType.SNAPNUMBER;
                     break;
                 case 2:
-                    Demo.ExportSettings.Type = CutType.SNAP_BY_COUNT;
+                    Demo.ExportSettings.Type = CutType.SNAPCOUNT;
                     break;
             }
         }
@@ -327,7 +327,7 @@ namespace Jalrivo.DemoParser.GUI
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 GUIManager.Games[Demo.DemoType].SetPathDialog();
             }
-            if (fi == null || Demo.IsState(DemoState.DEMOSTATE_EXPORTING) || Demo.IsState(DemoState.DEMOSTATE_CUTTING))
+            if (fi == null || Demo.IsState(DemoState.Exporting) || Demo.IsState(DemoState.Cutting))
                 return;
 
 
@@ -335,7 +335,7 @@ namespace Jalrivo.DemoParser.GUI
             Demo.ExportSettings.ExportFileName = fi.FullName;
             Demo.ExportSettings.ExportFlags = _flags;
             Demo.ExportSettings.DoCut = true;
-            Demo.SetDemoState(DemoState.DEMOSTATE_CUT_AND_PLAY, !chkLaunchDemo.Checked);
+            Demo.SetDemoState(DemoState.LaunchAfterCut, !chkLaunchDemo.Checked);
             Demo.ExportSettings.DoCut = true;
             Manager.Parser.CutDemo(Demo);
         }
@@ -472,8 +472,8 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo == null || _initializing)
                 return;
 
-            if ((_flags & EditFlags.ShowOnlyDemoPovPopups) == EditFlags.ShowOnlyDemoPovPopups)
-                _flags &= ~EditFlags.ShowOnlyDemoPovPopups;
+            if ((_flags & EditFlags.OnlyShowSelfPopups) == EditFlags.OnlyShowSelfPopups)
+                _flags &= ~EditFlags.OnlyShowSelfPopups;
 
             foreach (IPlayer player in Demo.Players.Values)
             {
@@ -491,8 +491,8 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo == null || _initializing)
                 return;
 
-            if ((_flags & EditFlags.ShowOnlyDemoPovPopups) != EditFlags.ShowOnlyDemoPovPopups)
-                _flags |= EditFlags.ShowOnlyDemoPovPopups;
+            if ((_flags & EditFlags.OnlyShowSelfPopups) != EditFlags.OnlyShowSelfPopups)
+                _flags |= EditFlags.OnlyShowSelfPopups;
 
             foreach (IPlayer player in Demo.Players.Values)
             {
@@ -508,8 +508,8 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo == null || _initializing)
                 return;
 
-            if ((_flags & EditFlags.ShowOnlyDemoPovPopups) != EditFlags.ShowOnlyDemoPovPopups)
-                _flags |= EditFlags.ShowOnlyDemoPovPopups;
+            if ((_flags & EditFlags.OnlyShowSelfPopups) != EditFlags.OnlyShowSelfPopups)
+                _flags |= EditFlags.OnlyShowSelfPopups;
 
             foreach (IPlayer player in Demo.Players.Values)
             {

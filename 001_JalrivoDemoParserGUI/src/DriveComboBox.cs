@@ -63,6 +63,7 @@ namespace Jalrivo.DemoParser.GUI
             _imgLst.ColorDepth = ColorDepth.Depth32Bit;
             DrawMode = DrawMode.OwnerDrawFixed;
             DropDownStyle = ComboBoxStyle.DropDownList;
+            ItemHeight = 17;
         }
 
         public void BuildDriveList()
@@ -102,7 +103,6 @@ namespace Jalrivo.DemoParser.GUI
 
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
-            ItemHeight = 17;
             if (!this.isDroppedDown)
             {
                 e.Graphics.FillRectangle(Brushes.White, e.Bounds);

@@ -114,18 +114,18 @@ namespace Jalrivo.DemoParser.GUI
             // Recording types outside the four listed keep "unknown"; Enemy Territory is further
             // split on the TV flag.
             string gameType = "unknown";
-            if (Demo.DemoType == SupportedGame.EnemyTerritory)
+            if (Demo.DemoType == SupportedGame.ET)
             {
                 if (Demo.IsTVDemo)
                     gameType = "Enemy Territory TV";
                 else
                     gameType = "Enemy Territory";
             }
-            else if (Demo.DemoType == SupportedGame.Quake3)
+            else if (Demo.DemoType == SupportedGame.Q3)
             {
                 gameType = "Quake 3";
             }
-            else if (Demo.DemoType == SupportedGame.QuakeLiveWithFixedHuffmanTree)
+            else if (Demo.DemoType == SupportedGame.QL)
             {
                 gameType = "Quake Live";
             }

@@ -94,7 +94,7 @@ namespace Jalrivo.DemoParser.GUI
             Games.Add(SupportedGame.ET, new ETGame());
             Games.Add(SupportedGame.RTCW, new RTCWGame());
             Games.Add(SupportedGame.QL, new QLGame());
-            Games.Add(SupportedGame.OpenArena, new Q3Game());
+            Games.Add(SupportedGame.Q3, new Q3Game());
             
             OfficeRenderer = new Office2007Renderer();
             VistaRenderer = new WindowsVistaRenderer();
@@ -314,7 +314,7 @@ namespace Jalrivo.DemoParser.GUI
 
             // Only demos the database already holds are full-parsed on selection, and not again
             // once FullParsed; with no SQLManager nothing is parsed here.
-            if (Manager.SQLManager != null && Manager.SQLManager.DemoExist(demo) && !demo.IsState(DemoState.FullParsed))
+            if (Manager.SQLManager != null && Manager.SQLManager.DemoExist(demo) && !demo.IsState(DemoState.Scanned))
             {
                 Manager.Parser.FullParseDemo(demo);
             }

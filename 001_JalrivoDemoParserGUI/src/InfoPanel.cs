@@ -81,9 +81,9 @@ namespace Jalrivo.DemoParser.GUI
         protected override void OnUpdate()
         {
             this.InitServerInfoPanel();
-            this.lblNotScannedYet.Visible = (!base.Demo.IsState(DemoState.Scanned) ? !base.Demo.IsState(DemoState.Complete) : false);
+            this.lblNotScannedYet.Visible = (!base.Demo.IsState(DemoState.Scanned));
             this.themedListView1.BeginUpdate();
-            if (base.Demo.DemoType == SupportedGame.COD || base.Demo.DemoType == SupportedGame.COD2)
+            if (base.Demo.DemoType == SupportedGame.ET || base.Demo.DemoType == SupportedGame.RTCW || base.Demo.DemoType == SupportedGame.QL)
             {
                 this.FillPlayerList(Team.Allies);
                 this.FillPlayerList(Team.Axis);
@@ -92,14 +92,14 @@ namespace Jalrivo.DemoParser.GUI
             }
             else
             {
-                this.FillPlayerList(Team.COD4_Allies);
-                this.FillPlayerList(Team.COD4_Axis);
+                this.FillPlayerList(Team.Blue);
+                this.FillPlayerList(Team.Red);
                 this.FillPlayerList(Team.Spectator);
                 this.FillPlayerList(Team.Unknown);
             }
-            string str = (base.Demo.DemoType == SupportedGame.COD4 || base.Demo.DemoType == SupportedGame.WAW ? "Blue" : "Allied");
+            string str = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Blue" : "Allied");
             this.themedListView1.Groups[0].Header = string.Concat(new object[] { this.themedListView1.Groups[0].Items.Count, " ", str, string.Format(" Player{0}", (this.themedListView1.Groups[0].Items.Count == 1 ? string.Empty : "s")) });
-            str = (base.Demo.DemoType == SupportedGame.COD4 || base.Demo.DemoType == SupportedGame.WAW ? "Red" : "Axis");
+            str = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Red" : "Axis");
             this.themedListView1.Groups[1].Header = string.Concat(new object[] { this.themedListView1.Groups[1].Items.Count, " ", str, string.Format(" Player{0}", (this.themedListView1.Groups[1].Items.Count == 1 ? string.Empty : "s")) });
             this.themedListView1.Groups[2].Header = string.Concat(new object[] { this.themedListView1.Groups[2].Items.Count, " Spectating", string.Format(" Client{0}", (this.themedListView1.Groups[2].Items.Count == 1 ? string.Empty : "s")) });
             if (base.Demo.ClientNumber >= 0 && this._players.Count > 0 && this._players.ContainsKey(this.Demo.Players[this.Demo.ClientNumber]))
@@ -123,7 +123,7 @@ namespace Jalrivo.DemoParser.GUI
             this.lblCutInfo.ForeColor = Color.FromKnownColor(KnownColor.ControlText);
             this.lblCutInfo.Text = "Demo was not changed";
             this.toolTip.SetToolTip(this.lblCutInfo, string.Empty);
-            if ((base.Demo.DemoType == SupportedGame.COD && base.Demo.ServerMod.ToLower().Equals("etpro") || base.Demo.DemoType == SupportedGame.COD2) && base.Demo.ChatList != null)
+            if ((base.Demo.DemoType == SupportedGame.ET && base.Demo.ServerMod.ToLower().Equals("etpro") || base.Demo.DemoType == SupportedGame.RTCW) && base.Demo.ChatList != null)
             {
                 foreach (IServerCommand value in base.Demo.ChatList.Values)
                 {
@@ -212,7 +212,7 @@ namespace Jalrivo.DemoParser.GUI
                 switch (value.Team)
                 {
                     case Team.Allies:
-                    case Team.COD4_Allies:
+                    case Team.Blue:
                         {
                             if (!this.themedListView1.Groups[0].Items.Contains(listViewItem))
                             {
@@ -221,7 +221,7 @@ namespace Jalrivo.DemoParser.GUI
                             break;
                         }
                     case Team.Axis:
-                    case Team.COD4_Axis:
+                    case Team.Red:
                         {
                             if (!this.themedListView1.Groups[1].Items.Contains(listViewItem))
                             {

@@ -79,18 +79,13 @@ namespace Jalrivo.DemoParser.GUI
             this.UpdateDemoLength(this.Demo.Demo.DemoLength);
 
             // Gray Icon or warning icon
-            if (this.Demo.Demo.IsState(DemoState.UnsupportedClient))
+            if (!this.Demo.Demo.IsSupported)
             {
-                // States are tested in priority order: unsupported client beats error or warning,
-                // which beat incomplete. Only a demo in none of these states gets its file-type
-                // icon back.
+                // States are tested in priority order: unsupported beats incomplete (cancelled).
+                // Only a demo in neither state gets its file-type icon back.
                 this.ImageIndex = 1;
             }
-            else if (this.Demo.Demo.IsState(DemoState.Error) || this.Demo.Demo.IsState(DemoState.Warning))
-            {
-                this.ImageIndex = 2;
-            }
-            else if (this.Demo.Demo.IsState(DemoState.Incomplete))
+            else if (this.Demo.Demo.IsState(DemoState.Canceled))
             {
                 this.ImageIndex = 3;
             }

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Jalrivo.GUI;
-using Jalrivo.Common;
-using Jalrivo.GUI.Office2007;
-using Jalrivo.DemoParser.Analysis;
 using Jalrivo.DemoParser.GUI.Properties;
-using Jalrivo.Common.CommandLine;
 
 namespace Jalrivo.DemoParser.GUI {
     public class MainFrame : Form {
@@ -46,7 +42,7 @@ namespace Jalrivo.DemoParser.GUI {
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.lblStatus = new System.Windows.Forms.ToolStripStatusLabel();
             this.demoBrowser = new Jalrivo.DemoParser.GUI.DemoBrowser();
-            this.pnlMainInfo = new Jalrivo.GUI.Office2007.RPanel();
+            this.pnlMainInfo = new Jalrivo.DemoParser.GUI.RPanel();
             this.mainInfoPanel = new Jalrivo.DemoParser.GUI.MainInfoPanel();
             this.pnlContent = new System.Windows.Forms.Panel();
             this.pnlFragPanel = new Jalrivo.DemoParser.GUI.FragPanel();

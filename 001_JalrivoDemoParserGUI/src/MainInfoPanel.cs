@@ -164,7 +164,7 @@ namespace Jalrivo.DemoParser.GUI
             {
                 pnlImage.BackgroundImage = Properties.Resources.ET_Icon;
             }
-            else if (Demo.DemoType == SupportedGame.OSP || Demo.DemoType == SupportedGame.CPMA)
+            else if (Demo.DemoType == SupportedGame.Q3 || Demo.DemoType == SupportedGame.CPMA)
             {
                 pnlImage.BackgroundImage = Properties.Resources.Quake3;
             }
@@ -176,7 +176,7 @@ namespace Jalrivo.DemoParser.GUI
             lblDemoName.Text = Demo.DemoName;
             lblServerName.Text = Demo.ServerName;
 
-            if (Demo.IsState(DemoState.Analyzed))
+            if (Demo.IsState(DemoState.Scanned))
             {
                 lblDemoInfo.Text = String.Format("Parsed in: {0} {1} {2} msecs ({3} Frames)",
                                                     Demo.ScanTime.Seconds,
@@ -192,7 +192,7 @@ namespace Jalrivo.DemoParser.GUI
 
         protected override void OnProgressChanged()
         {
-            if (Demo.IsState(DemoState.Analyzed))
+            if (Demo.IsState(DemoState.Scanned))
             {
                 lblDemoInfo.Text = String.Format("Parsed in: {0} {1} {2} msecs ({3} Frames)",
                                                     Demo.ScanTime.Seconds,
@@ -205,7 +205,7 @@ namespace Jalrivo.DemoParser.GUI
                 lblDemoInfo.Text = "No Demo Information available";
             }
 
-            if (Demo.IsState(DemoState.Parsing))
+            if (Demo.IsState(DemoState.Scanning))
             {
                 pnlProgressbar.BringToFront();
                 pnlProgressbar.Visible = true;
@@ -218,7 +218,7 @@ namespace Jalrivo.DemoParser.GUI
                 lblDemoInfo.Text = "Cutting Demo...";
             }
 
-            if (!Demo.IsState(DemoState.Parsing) && !Demo.IsState(DemoState.Cutting))
+            if (!Demo.IsState(DemoState.Scanning) && !Demo.IsState(DemoState.Cutting))
             {
                 pnlProgressbar.Visible = false;
 
@@ -232,7 +232,7 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo.IsState(DemoState.Cutting))
                 return;
 
-            Demo.SetDemoState(DemoState.Cancel);
+            Demo.SetDemoState(DemoState.Canceled);
             pnlProgressbar.Visible = false;
         }
     }

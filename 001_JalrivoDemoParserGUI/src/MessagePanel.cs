@@ -37,7 +37,7 @@ namespace Jalrivo.DemoParser.GUI
             this.txtComments.Text = string.Empty;
             this.txtChat.Text = string.Empty;
 
-            if (this.Demo.DemoType == SupportedGame.ConterStrikeGlobalOffensive || this.Demo.DemoType == SupportedGame.TeamFortress2)
+            if (this.Demo.DemoType == SupportedGame.Q3 || this.Demo.DemoType == SupportedGame.QL)
             {
                 this.chkRoundMessages.Enabled = false;
             }
@@ -59,7 +59,7 @@ namespace Jalrivo.DemoParser.GUI
 
         private void CreateChatLog()
         {
-            if (this.Demo == null || this.Demo.IsState(DemoState.Error))
+            if (this.Demo == null)
             {
                 return;
             }
@@ -72,12 +72,12 @@ namespace Jalrivo.DemoParser.GUI
             {
                 if (cmd.IsChatMessage && this.chkClientMessage.Checked || cmd.IsServerChatMessage && this.chkServerMessage.Checked)
                 {
-                    if (this.chkRoundMessages.Checked && cmd.GameState != GameStateType.Message && (this.Demo.DemoType == SupportedGame.ConterStrikeSource || this.Demo.DemoType == SupportedGame.ConterStrike2D))
+                    if (this.chkRoundMessages.Checked && cmd.GameState != GameStateType.GS_PLAYING && (this.Demo.DemoType == SupportedGame.ET || this.Demo.DemoType == SupportedGame.RTCW))
                     {
                         continue;
                     }
 
-                    if (this.Demo.DemoType == SupportedGame.ConterStrike2D || this.Demo.DemoType == SupportedGame.ConterStrikeSource)
+                    if (this.Demo.DemoType == SupportedGame.RTCW || this.Demo.DemoType == SupportedGame.ET)
                     {
                         content.Append(cmd.TimeString + " ");
                     }

@@ -15,7 +15,7 @@ namespace Jalrivo.DemoParser.GUI
         /// Initializes a new instance of the <see cref="Q3Game"/> class.
         /// </summary>
         public Q3Game()
-            : base(SupportedGame.Quake3, "baseq3", "quake3.exe")
+            : base(SupportedGame.Q3, "baseq3", "quake3.exe")
         {
         }
 
