@@ -26,7 +26,7 @@ namespace Jalrivo.DemoDecoder {
         }
 
         void Form1_Load(object sender, EventArgs e) {
-            LogWriter = new LogWriter(new FileInfo(Application.StartupPath + "\\log.txt"), txtLog.AppendText);
+            LogWriter = new LogWriter(new FileInfo(Path.Combine(Application.StartupPath, "log.txt")), txtLog.AppendText);
 
             if (_currentDirectory == null || !_currentDirectory.Exists) {
                 MessageBox.Show("NO VALID PATH GIVEN");
@@ -106,12 +106,12 @@ namespace Jalrivo.DemoDecoder {
                     continue;
                 }
 
-                if (!manager.CanParse(demo, ScanType.Full)) {
+                if (!manager.CanParse(demo, ScanType.FullParse)) {
                     PerformStep();
                     continue;
                 }
 
-                ScanObject obj = new ScanObject(demo, ScanType.Full);
+                ScanObject obj = new ScanObject(demo, ScanType.FullParse);
                 demo.ProgressChanged += new ProgressChangedHandler(d_ProgressChanged);
                 Write(String.Format("[Parsing {0}]", demo.DemoName + demo.DemoExtension), false);
                 manager.ParseDemo(obj);
