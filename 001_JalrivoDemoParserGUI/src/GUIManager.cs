@@ -158,10 +158,17 @@ namespace Jalrivo.DemoParser.GUI
 
         /// <summary>
         /// The game is looked up in Games by DemoType, so a demo type without an entry throws
-        /// KeyNotFoundException.
+        /// KeyNotFoundException. Raised on the cutter's thread, so it is re-sent to the frame's
+        /// thread, where the game's dialogs belong.
         /// </summary>
         private void ParserManager_FinishedDemoCut(IDemo demo, bool launch)
         {
+            if (Frame.InvokeRequired)
+            {
+                Frame.Invoke(new DemoCutHandler(ParserManager_FinishedDemoCut), demo, launch);
+                return;
+            }
+
             if (launch)
             {
                 GUIManager.Games[demo.DemoType].PlayDemo(demo, true);
