@@ -29,7 +29,7 @@ namespace Jalrivo.Tests
             GuiApp.Open(folder);
             GuiApp.DoubleClick(name);
             var demo = GuiApp.Row(name).Demo.Demo;
-            GuiApp.WaitFor(() => demo.IsState(DemoState.Scanned));
+            GuiApp.WaitFor(() => demo.IsState(DemoState.Scanned) && Manager.SQLManager.DemoExist(demo));
             return demo;
         }
 
@@ -59,7 +59,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void BrowseListsRecordingsAndNavigates()
         {
-            string folder = GuiApp.SampleFolder();
+            string folder = Samples.Folder();
             Directory.CreateDirectory(Path.Combine(folder, "sub"));
 
             GuiApp.Open(folder);
@@ -94,7 +94,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void SelectFillsTheInfoPanelAndCachedRecordingsLoadFromTheCache()
         {
-            string folder = GuiApp.SampleFolder();
+            string folder = Samples.Folder();
             GuiApp.Open(folder);
 
             GuiApp.Select("etpro_supply");
@@ -124,7 +124,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void DoubleClickParsesWithProgressAndCancelStopsIt()
         {
-            string folder = GuiApp.SampleFolder();
+            string folder = Samples.Folder();
             GuiApp.Open(folder);
             var progress = GuiApp.Find<Jalrivo.DemoParser.GUI.ProgressBar>(Frame.pnlMainInfo, "progressBar");
             var cancel = GuiApp.Find<Button>(Frame.pnlMainInfo, "btnCancelParsing");
@@ -162,7 +162,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void MessagesTabListsChatByTheFilterBoxes()
         {
-            Parsed(GuiApp.SampleFolder(), "etpro_supply");
+            Parsed(Samples.Folder(), "etpro_supply");
             GuiApp.Tab("ctrMessagePanel");
             var panel = Frame.pnlMessagePanel;
             var chat = GuiApp.Find<TextBox>(panel, "txtChat");
@@ -194,7 +194,7 @@ namespace Jalrivo.Tests
         public void ObituariesListFragsSpreeAndCutAPreview()
         {
             string game = GameFolder(SupportedGame.ET, "etpro");
-            Parsed(GuiApp.SampleFolder(), "etpro_supply");
+            Parsed(Samples.Folder(), "etpro_supply");
             GuiApp.Tab("ctrFragPanel");
             var panel = Frame.pnlFragPanel;
             var frags = GuiApp.Find<ListView>(panel, "lstFrags");
@@ -219,7 +219,7 @@ namespace Jalrivo.Tests
         public void CutTabWritesTheCutWithTheCheckedFilters()
         {
             string game = GameFolder(SupportedGame.ET, "etpro");
-            Parsed(GuiApp.SampleFolder(), "etpro_supply");
+            Parsed(Samples.Folder(), "etpro_supply");
             GuiApp.Tab("ctrCutPanel");
             var panel = Frame.pnlCutPanel;
             GuiApp.Do(() =>
@@ -252,7 +252,7 @@ namespace Jalrivo.Tests
             string exe = Path.Combine(game, "ET.exe");
             File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/started.txt\"\n");
             System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
-            GuiApp.Open(GuiApp.SampleFolder());
+            GuiApp.Open(Samples.Folder());
             GuiApp.Select("etpro_supply");
 
             GuiApp.Do(() => ((ToolStripMenuItem)GuiApp.Find<MenuStrip>(Frame.demoBrowser, "menuStrip").Items["demoToolStripMenuItem"]).DropDownItems["playToolStripMenuItem"].PerformClick());
@@ -268,7 +268,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void SearchShowsTheRecordingsWithThatPlayer()
         {
-            string folder = GuiApp.SampleFolder();
+            string folder = Samples.Folder();
             Parsed(folder, "etpro_supply");
             Parsed(folder, "q3_ctf_q3ctf1");
             GuiApp.Open(folder);
@@ -314,7 +314,7 @@ namespace Jalrivo.Tests
         [InOrder]
         public void CloseRemembersTheFolderAndOffersToDeleteCopiedRecordings()
         {
-            string folder = GuiApp.SampleFolder();
+            string folder = Samples.Folder();
             GuiApp.Open(folder);
             string copy = Path.Combine(GameFolder(SupportedGame.ET, "etpro"), "etpro", "etpro_supply.dm_84");
             File.Copy(Path.Combine(folder, "etpro_supply.dm_84"), copy);

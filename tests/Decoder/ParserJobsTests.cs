@@ -13,8 +13,17 @@ namespace Jalrivo.Tests
     /// </summary>
     public class ParserJobsTests
     {
-        internal static readonly SQLManager Sql = new SQLManager(null);
-        internal static readonly ParserManager Parser = new ParserManager(null, Sql);
+        internal static readonly SQLManager Sql;
+        internal static readonly ParserManager Parser;
+
+        static ParserJobsTests()
+        {
+            var sql = new SQLManager(null);
+            // Made outside xunit's synchronization context, which would otherwise wait at the
+            // end of the test for the manager's workers, and they run for good.
+            Parser = System.Threading.Tasks.Task.Run(() => new ParserManager(null, sql)).Result;
+            Sql = sql;
+        }
 
         internal class Row : IListViewItem
         {
@@ -47,7 +56,7 @@ namespace Jalrivo.Tests
             var demo = FreshDemo(path);
             Parser.ParseDemoHeader(demo);
             Parser.FullParseDemo(demo);
-            WaitFor(() => demo.IsState(DemoState.Scanned));
+            WaitFor(() => demo.IsState(DemoState.Scanned) && Sql.DemoExist(demo));
             return demo;
         }
 
