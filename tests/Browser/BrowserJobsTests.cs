@@ -15,7 +15,7 @@ namespace Jalrivo.Tests
     /// them; closing the browser comes last.
     /// </summary>
     [TestCaseOrderer("Jalrivo.Tests.InFileOrder", "Jalrivo.Browser.Tests")]
-    public class BrowserJobsTests
+    public class BrowserJobsTests : IClassFixture<TempFolder>, IClassFixture<SavedSettings>
     {
         static MainFrame Frame { get { return GuiApp.Frame; } }
 
@@ -36,7 +36,7 @@ namespace Jalrivo.Tests
         /// <summary>A game folder with the mod folder, saved for the game as the path dialog would.</summary>
         static string GameFolder(SupportedGame game, string mod)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Samples.Temp, "game-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, mod));
             GuiApp.Do(() => GUIManager.Games[game].Path = new DirectoryInfo(folder));
             return folder;
@@ -81,7 +81,7 @@ namespace Jalrivo.Tests
             GuiApp.DoubleClick("Parent Directory");
             Assert.Equal(folder, GuiApp.Do(() => path.Text));
             GuiApp.Do(() => GuiApp.Find<Button>(Frame.demoBrowser, "btnUp").PerformClick());
-            Assert.Equal(Path.GetTempPath().TrimEnd('/'), GuiApp.Do(() => path.Text));
+            Assert.Equal(Samples.Temp, GuiApp.Do(() => path.Text));
             GuiApp.Do(() => GuiApp.Find<Button>(Frame.demoBrowser, "btnBack").PerformClick());
             Assert.Equal(folder, GuiApp.Do(() => path.Text));
 

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Jalrivo.DemoParser.GUI;
+using Microsoft.Win32;
 using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
@@ -91,6 +92,43 @@ namespace Jalrivo.Tests
         {
             Select(name);
             Raise(List, "OnItemActivate", EventArgs.Empty);
+        }
+    }
+
+    /// <summary>
+    /// The browser's saved settings (LastDirectory, each game's path) as they were before the tests,
+    /// put back when they are done.
+    /// </summary>
+    public sealed class SavedSettings : IDisposable
+    {
+        static readonly string[] Keys = { @"Software\Ultraviolet", @"Software\Ultraviolet\DemoParser", @"Software\Ultraviolet\DemoParser\Games" };
+        readonly Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>> _before = new Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>>();
+
+        public SavedSettings()
+        {
+            foreach (string name in Keys)
+                using (var key = Registry.CurrentUser.OpenSubKey(name))
+                    _before[name] = key == null ? null : key.GetValueNames().ToDictionary(v => v, v => Tuple.Create(key.GetValue(v), key.GetValueKind(v)));
+        }
+
+        public void Dispose()
+        {
+            foreach (string name in Keys)
+            {
+                if (_before[name] == null)
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(name, false);
+                    continue;
+                }
+                using (var key = Registry.CurrentUser.CreateSubKey(name))
+                {
+                    foreach (string value in key.GetValueNames().Except(_before[name].Keys))
+                        key.DeleteValue(value);
+                    foreach (var value in _before[name])
+                        key.SetValue(value.Key, value.Value.Item1, value.Value.Item2);
+                    key.Flush();
+                }
+            }
         }
     }
 

@@ -6,11 +6,12 @@ using Xunit;
 
 namespace Jalrivo.Tests
 {
+    [Collection("Decoder")]
     public class CutJobsTests
     {
         static string Cut(Demo demo, CutType type, int start, int stop, EditFlags flags)
         {
-            string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + demo.DemoExtension);
+            string output = Path.Combine(Samples.Temp, Guid.NewGuid().ToString("N") + demo.DemoExtension);
             bool? launched = null;
             DemoCutHandler finished = (d, launch) => { if (d == demo) launched = launch; };
             ParserManager.FinishedDemoCut += finished;

@@ -5,11 +5,12 @@ using Xunit;
 
 namespace Jalrivo.Tests
 {
+    [Collection("Decoder")]
     public class DecoderRulesTests
     {
         internal static string TempFile(string extension)
         {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            string path = Path.Combine(Samples.Temp, Guid.NewGuid().ToString("N") + extension);
             File.WriteAllText(path, "# empty\n");
             return path;
         }

@@ -7,10 +7,17 @@ using Xunit;
 
 namespace Jalrivo.Tests
 {
+    /// <summary>The decoder tests share one temp folder, removed after the last of them.</summary>
+    [CollectionDefinition("Decoder")]
+    public class DecoderCollection : ICollectionFixture<TempFolder>
+    {
+    }
+
     /// <summary>
     /// The library's jobs through ParserManager as the programs call it, on the sample recordings
     /// and the native decoder's stand-in.
     /// </summary>
+    [Collection("Decoder")]
     public class ParserJobsTests
     {
         internal static readonly SQLManager Sql;

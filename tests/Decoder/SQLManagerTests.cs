@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Jalrivo.Tests
 {
+    [Collection("Decoder")]
     public class SQLManagerTests
     {
         [Fact]

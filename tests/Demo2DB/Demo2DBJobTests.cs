@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Jalrivo.Tests
 {
-    public class Demo2DBJobTests
+    public class Demo2DBJobTests : IClassFixture<TempFolder>
     {
         [Fact]
         public void StartStoresEachSupportedRecordingOnceAndSkipsCachedOnes()
