@@ -67,7 +67,7 @@ namespace Jalrivo.Gaming.Decoder
                 // For some reason q3 servers update team value after e.g. connection
                 // so we cannot rely on 'teamnum' as with other games... wierd.
                 // Therefore we grab it it from 'infostring' and prase direcly.
-                if (_type == SupportedGame.Q3 || _type == SupportedGame.Q3)
+                if (_type == SupportedGame.Q3)
                 {
                     if (teamNum == 0)
                     {
@@ -88,7 +88,7 @@ namespace Jalrivo.Gaming.Decoder
 
                 if (teamNum < 3)
                 {
-                    if (_type == SupportedGame.Q3 || _type == SupportedGame.Q3)
+                    if (_type == SupportedGame.Q3)
                     {
                         // Q3 Team value needs to be corrected
                         // no idea why its different from other games
