@@ -30,8 +30,7 @@ namespace Jalrivo.Tests
     {
         public void Dispose()
         {
-            if (Directory.Exists(Samples.Temp))
-                Directory.Delete(Samples.Temp, true);
+            Directory.Delete(Samples.Temp, true);
         }
     }
 }
