@@ -51,6 +51,19 @@ namespace Jalrivo.Tests
             }
             Assert.Equal(100, (int)window.Invoke((Func<int>)(() => ((ProgressBar)window.Controls.Find("prgOverallProgress", true).Single()).Value * 100 / 6)));
             Assert.Contains(" - [8 Players] - [=AX= vs [AL] Cup Server] - [supply] - [=AX=Zeta]", File.ReadAllText(Path.Combine(Application.StartupPath, "log.txt")));
+
+            // A recording the game still holds open stops the scan with its error, not with "All done".
+            string held = Path.Combine(Samples.Folder(), "etpro_supply.dm_84");
+            window.Invoke((Action)(() => typeof(MainWindow).GetField("_currentDirectory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, new DirectoryInfo(Path.GetDirectoryName(held)))));
+            done = MessageBoxes.Seen.Count;
+            using (new FileStream(held, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                window.Invoke((Action)(() => start.PerformClick()));
+                for (int i = 0; i < 200 && MessageBoxes.Seen.Count == done; i++)
+                    Thread.Sleep(100);
+            }
+            Assert.Contains("Sharing violation", MessageBoxes.Seen.Last());
+            Assert.Contains("ERROR: Sharing violation", log());
         }
     }
 }

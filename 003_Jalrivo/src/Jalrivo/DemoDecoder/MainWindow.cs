@@ -142,7 +142,10 @@ namespace Jalrivo.DemoDecoder {
         }
 
         void FileWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            MessageBox.Show("All done");
+            if (e.Error != null) {
+                WriteLine(e.Error.Message, true);
+            }
+            MessageBox.Show(e.Error == null ? "All done" : e.Error.Message);
         }
 
         #region GUI Updates
