@@ -74,7 +74,8 @@ namespace Jalrivo.DemoDecoder {
             FileInfo[] files;
             try {
                 files = _currentDirectory.GetFiles();
-            } catch {
+            } catch (Exception ex) {
+                UpdateTextBox(ex.Message, true);
                 return;
             }
 
