@@ -9,9 +9,11 @@ namespace Jalrivo.DemoDecoder {
             try {
                 string result = null;
 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-                foreach (ManagementObject os in searcher.Get()) {
-                    result = os["Caption"].ToString();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = searcher.Get()) {
+                    foreach (ManagementObject os in results) {
+                        result = os["Caption"].ToString();
+                    }
                 }
 
                 return result;
@@ -48,9 +50,11 @@ namespace Jalrivo.DemoDecoder {
             try {
                 string result = null;
 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-                foreach (ManagementObject os in searcher.Get()) {
-                    result = os["Manufacturer"].ToString();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = searcher.Get()) {
+                    foreach (ManagementObject os in results) {
+                        result = os["Manufacturer"].ToString();
+                    }
                 }
 
                 return result;
@@ -63,9 +67,11 @@ namespace Jalrivo.DemoDecoder {
             try {
                 string result = null;
 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-                foreach (ManagementObject os in searcher.Get()) {
-                    result = os["OSArchitecture"].ToString();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (ManagementObjectCollection results = searcher.Get()) {
+                    foreach (ManagementObject os in results) {
+                        result = os["OSArchitecture"].ToString();
+                    }
                 }
 
                 return result;
