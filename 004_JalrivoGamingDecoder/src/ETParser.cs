@@ -154,8 +154,8 @@ namespace Jalrivo.Gaming.Decoder
                 attackerName = "WORLD";
             }
             else
-                attackerName = Demo.Players[attacker].Name;
-            targetName = Demo.Players[target].Name;
+                attackerName = Demo.Players.ContainsKey(attacker) ? Demo.Players[attacker].Name : "unknown";
+            targetName = Demo.Players.ContainsKey(target) ? Demo.Players[target].Name : "unknown";
 
             switch (mod)
             {

@@ -173,7 +173,7 @@ namespace Jalrivo.Gaming.Decoder
                         else
                         {
                             // Want the replaced name, get it now.
-                            userInfo.Append(key.ToString().ToLower() + "\\" + _playerInfo[PlayerFlags.REPLACED_NAME] + "\\");
+                            userInfo.Append(key.ToString().ToLower() + "\\" + ReplacedName + "\\");
                         }
                     }
                 }

@@ -147,6 +147,29 @@ namespace Jalrivo.Tests
         }
 
         [Fact]
+        public void PlayersThatLeftOrWereNeverSeenKeepTheParseGoing()
+        {
+            string path = Path.Combine(Samples.Temp, Guid.NewGuid().ToString("N") + ".dm_84");
+            File.WriteAllText(path, "client 0 1\ncs 21 gamestate\\0\ncs 689 n\\Zeta\\t\\1\ncs 690 n\\Bolt\\t\\2\nsnap 1000\n"
+                + "cmd 1 cs 690 \"\"\ncmd 2 cs 690 \"n\\Bolt\\t\\2\"\nobit 130 0 7 9\nobit 131 7 1 9\n");
+            Player.ClearDataOnDisconnect = true;
+            Demo demo;
+            try
+            {
+                demo = FullParse(path);
+            }
+            finally
+            {
+                Player.ClearDataOnDisconnect = false;
+            }
+
+            Assert.Equal(new[] { "unknown was killed by Zeta's MP40.", "Bolt was killed by unknown's MP40." },
+                demo.FragMessages.Select(f => f.CleanPopup));
+            demo.Players[1].ReplaceName = true;
+            Assert.EndsWith("t\\2", demo.Players[1].InfoString);
+        }
+
+        [Fact]
         public void CancelStopsTheParseAndNothingIsCached()
         {
             var demo = FreshDemo(Sample("etpro_supply.dm_84"));
