@@ -25,7 +25,7 @@ namespace Jalrivo.Gaming.Decoder
 
         public static string CheckForColoredName(string name)
         {
-            if (name.Length > 6)
+            if (name.Length > 6 && CleanString(name).Length >= 6)
             {
                 string colref = CleanString(name).Substring(0, 6);
                 Color col = Color.Empty;

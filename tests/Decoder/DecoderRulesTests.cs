@@ -97,6 +97,14 @@ namespace Jalrivo.Tests
         }
 
         [Theory]
+        [InlineData("ff0000Viper", "Viper")]
+        [InlineData("^1^2^3Bob^7", "^1^2^3Bob^7")]
+        public void ColoredNameLosesOnlyAnHtmlColorPrefix(string name, string expected)
+        {
+            Assert.Equal(expected, Library.CheckForColoredName(name));
+        }
+
+        [Theory]
         [InlineData(SupportedGame.ET, "1", Team.Axis)]
         [InlineData(SupportedGame.ET, "2", Team.Allies)]
         [InlineData(SupportedGame.RTCW, "3", Team.Spectator)]
