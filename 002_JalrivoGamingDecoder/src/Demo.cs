@@ -566,6 +566,9 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
+                if (this.FrameCount == 0)
+                    return 0;
+
                 int value = (int)(((double)this.CurrentFrame / (double)this.FrameCount) * 100d);
                 return value;
             }

@@ -67,6 +67,18 @@ namespace Jalrivo.Tests
             Assert.True(demo.IsState(DemoState.Scanned));
         }
 
+        [Fact]
+        public void QueuedDemoOfUnknownLengthReportsNoProgress()
+        {
+            var demo = new Demo(TempFile(".dm_84")) { ListViewItem = new ParserJobsTests.Row() };
+            int? percent = null;
+            demo.ProgressChanged += (d, p) => percent = p;
+
+            demo.SetDemoState(DemoState.Queued);
+
+            Assert.Equal(0, percent);
+        }
+
         [Theory]
         [InlineData("chat \"^1Bob^7: hello\"", ServerCommandType.CHAT, true, false)]
         [InlineData("tchat \"(Bob): go\"", ServerCommandType.TCHAT, true, false)]
