@@ -62,7 +62,7 @@ namespace Jalrivo.Gaming.Decoder
         public bool IsConfigString { get { return Type == ServerCommandType.CS; } }
         public bool IsChatMessage { get { return (int)Type >= 0 && (int)Type < 9; } }
         public bool IsServerChatMessage { get { return (int)Type > 9 && (int)Type < 19; } }
-        public bool IsETPROCommand { get { return FullCommand[0] == '*'; } }
+        public bool IsETPROCommand { get { return FullCommand.Length > 0 && FullCommand[0] == '*'; } }
 
         private void ParseCommand()
         {

@@ -86,6 +86,7 @@ namespace Jalrivo.Tests
         [InlineData("cpm \"Bob disconnected\"", ServerCommandType.CPM, false, true)]
         [InlineData("cs 689 \"n\\Bob\\t\\1\"", ServerCommandType.CS, false, false)]
         [InlineData("scores 3 1 2", ServerCommandType.None, false, false)]
+        [InlineData("", ServerCommandType.None, false, false)]
         public void ServerCommandIsClassifiedByItsWord(string text, ServerCommandType type, bool chat, bool serverChat)
         {
             var cmd = new ServerCommand(text, 1);
