@@ -89,6 +89,16 @@ namespace Jalrivo.Tests
         }
 
         [Fact]
+        public void EtCutRemovesDisconnectMessagesAndKeepsConnects()
+        {
+            string output = Cut(HeaderParsed("etpro_supply.dm_84"), CutType.None, 0, 0, EditFlags.Remove_DisConnectMessages);
+
+            string[] lines = File.ReadAllLines(output);
+            Assert.DoesNotContain(lines, l => l.EndsWith(" disconnected\\n\""));
+            Assert.Contains(lines, l => l.EndsWith(" connected\\n\""));
+        }
+
+        [Fact]
         public void Q3CutRemovesServerMessagesAndKeepsChat()
         {
             var demo = HeaderParsed("q3_ctf_q3ctf1.dm_68");
