@@ -427,6 +427,8 @@ namespace Jalrivo.Gaming.Decoder
         /// <returns>The player, or null if none was found.</returns>
         public IPlayer ContainsPlayer(string name)
         {
+            name = name.ToLower();
+
             foreach (int c in Players.Keys)
             {
                 IPlayer player = Players[c];
