@@ -492,8 +492,8 @@ namespace Jalrivo.Gaming.Decoder
             teamNameList.Sort(new ListComparer());
 
             StringBuilder sb = new StringBuilder();
-            foreach (String teamname in teamNameList)
-                sb.Append(teamname);
+            if (teamNameList.Count > 0)
+                sb.Append((String)teamNameList[0]);
 
             return sb.ToString();
         }
