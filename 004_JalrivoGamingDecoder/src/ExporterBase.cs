@@ -46,6 +46,8 @@ namespace Jalrivo.Gaming.Decoder
         }
         private void UnRegisterCallbacks()
         {
+            if (_callbacks == null)
+                return;
             foreach (GCHandle h in _callbacks)
             {
                 if (h.IsAllocated)
