@@ -66,16 +66,16 @@ namespace Jalrivo.Gaming.Decoder
 
                 // For some reason q3 servers update team value after e.g. connection
                 // so we cannot rely on 'teamnum' as with other games... wierd.
-                // Therefore we grab it it from 'infostring' and prase direcly.
+                // Therefore we grab it it from the model's skin in 'infostring' and prase direcly.
                 if (_type == SupportedGame.Q3)
                 {
                     if (teamNum == 0)
                     {
-                        if (InfoString.Contains("red"))
+                        if (GetValue(PlayerFlags.model).Contains("red"))
                         {
                             teamNum = 1;
                         }
-                        if (InfoString.Contains("blue"))
+                        if (GetValue(PlayerFlags.model).Contains("blue"))
                         {
                             teamNum = 2;
                         }
