@@ -102,6 +102,12 @@ namespace Jalrivo.Gaming.Decoder
 
         private void ScanDemosCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ScanWorker.RunWorkerAsync();
+                WriteLine("Scan Thread restarted after an error: " + e.Error.Message, true);
+                return;
+            }
             WriteLine("Scan Thread finished gracefully", false);
             if (ScanQueue.Count != 0)
                 WriteLine("EXITING WITH NON EMPTY QUEUE", true);
@@ -131,6 +137,12 @@ namespace Jalrivo.Gaming.Decoder
         }
         private void CutDemosCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                CutWorker.RunWorkerAsync();
+                WriteLine("Cut Thread restarted after an error: " + e.Error.Message, true);
+                return;
+            }
             WriteLine("Cut Thread finished gracefully", false);
         }
         #endregion

@@ -189,6 +189,40 @@ namespace Jalrivo.Tests
         }
 
         [Fact]
+        public void WorkerErrorsAreReportedAndTheWorkersGoOn()
+        {
+            string path = DecoderRulesTests.TempFile(".dm_84");
+            var gone = new Demo(path);
+            File.Delete(path);
+            var cut = FreshDemo(Sample("q3_ctf_q3ctf1.dm_68"));
+            Parser.ParseDemoHeader(cut);
+            cut.ExportSettings = new ExportSettings { ExportFileName = Path.Combine(Samples.Temp, "launch" + cut.DemoExtension) };
+            DemoCutHandler launchFails = (d, launch) => { if (d == cut) throw new IOException("cannot start the game"); };
+            var errors = new System.Collections.Generic.List<string>();
+            ParserManager.PrintFunction = (message, error) => { if (error) lock (errors) errors.Add(message); };
+            ParserManager.FinishedDemoCut += launchFails;
+            try
+            {
+                Parser.FullParseDemo(gone);
+                Parser.CutDemo(cut);
+                WaitFor(() =>
+                {
+                    lock (errors)
+                        return errors.Any(m => m.StartsWith("ParserManager: Scan Thread") && m.Contains(path))
+                            && errors.Any(m => m.StartsWith("ParserManager: Cut Thread") && m.EndsWith("cannot start the game"));
+                });
+            }
+            finally
+            {
+                ParserManager.FinishedDemoCut -= launchFails;
+                ParserManager.PrintFunction = null;
+            }
+
+            FullParse(Sample("rtcw_beach.dm_60"));
+            Assert.True(Parser.CutterRunning);
+        }
+
+        [Fact]
         public void SecondParseOfTheSameRecordingComesFromTheCache()
         {
             var first = FullParse(Sample("q3_ctf_q3ctf1.dm_68"));
