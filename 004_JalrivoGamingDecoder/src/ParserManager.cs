@@ -375,7 +375,8 @@ namespace Jalrivo.Gaming.Decoder
                         obj.demo.CurrentState = state;
                         obj.demo.SetDemoState(DemoState.LaunchAfterCut, true);
                         obj.demo.ReportProgress(100);
-                        obj.demo.ListViewItem.DoUpdate();
+                        if (obj.demo.ListViewItem != null)
+                            obj.demo.ListViewItem.DoUpdate();
                         System.GC.Collect();
                         break;
                     }
