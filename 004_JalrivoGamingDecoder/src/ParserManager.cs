@@ -76,6 +76,11 @@ namespace Jalrivo.Gaming.Decoder
         }
 
         /* Private Helpers */
+        private ScanObject Dequeue(Queue<ScanObject> queue)
+        {
+            lock (queue)
+                return queue.Dequeue();
+        }
 
         #region "Async Frunctions - Scan"
 
@@ -84,7 +89,7 @@ namespace Jalrivo.Gaming.Decoder
             WriteLine("Scan Thread started", false);
             while (ScanQueue.Count > 0)
             {
-                ParseDemo(ScanQueue.Dequeue());
+                ParseDemo(Dequeue(ScanQueue));
                 if (ScanWorker.CancellationPending)
                     break;
             }
@@ -93,7 +98,7 @@ namespace Jalrivo.Gaming.Decoder
                 Thread.Sleep(Worker_SleepTime);
                 while (ScanQueue.Count > 0)
                 {
-                    ParseDemo(ScanQueue.Dequeue());
+                    ParseDemo(Dequeue(ScanQueue));
                     if (ScanWorker.CancellationPending)
                         break;
                 }
@@ -120,7 +125,7 @@ namespace Jalrivo.Gaming.Decoder
             WriteLine("Cut Thread started", false);
             while (CutQueue.Count > 0)
             {
-                ParseDemo(CutQueue.Dequeue());
+                ParseDemo(Dequeue(CutQueue));
                 if (CutWorker.CancellationPending)
                     break;
             }
@@ -129,7 +134,7 @@ namespace Jalrivo.Gaming.Decoder
                 Thread.Sleep(Worker_SleepTime);
                 while (CutQueue.Count > 0)
                 {
-                    ParseDemo(CutQueue.Dequeue());
+                    ParseDemo(Dequeue(CutQueue));
                     if (CutWorker.CancellationPending)
                         break;
                 }
@@ -159,7 +164,8 @@ namespace Jalrivo.Gaming.Decoder
             DemoState temp = demo.CurrentState;
             demo.SetDemoState(DemoState.Queued);
             demo.CurrentState = temp;
-            CutQueue.Enqueue(new ScanObject(demo, ScanType.Cut));
+            lock (CutQueue)
+                CutQueue.Enqueue(new ScanObject(demo, ScanType.Cut));
         }
         public void CutDemo(List<IDemo> demos)
         {
@@ -243,7 +249,8 @@ namespace Jalrivo.Gaming.Decoder
 
             if (StartDemoParsing != null)
                 StartDemoParsing(demo);
-            ScanQueue.Enqueue(new ScanObject(demo, ScanType.FullParse));
+            lock (ScanQueue)
+                ScanQueue.Enqueue(new ScanObject(demo, ScanType.FullParse));
         }
         public void FullParseDemo(List<IDemo> demos)
         {
@@ -262,7 +269,8 @@ namespace Jalrivo.Gaming.Decoder
 
             if (StartDemoParsing != null)
                 StartDemoParsing(demo);
-            ScanQueue.Enqueue(new ScanObject(demo, ScanType.FullParse));
+            lock (ScanQueue)
+                ScanQueue.Enqueue(new ScanObject(demo, ScanType.FullParse));
         }
         public void FullReParseDemo(List<IDemo> demos)
         {
