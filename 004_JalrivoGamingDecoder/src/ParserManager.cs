@@ -69,7 +69,6 @@ namespace Jalrivo.Gaming.Decoder
             CutWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(CutDemosCompleted);
             CutWorker.RunWorkerAsync();
 
-            SQLManager = new SQLManager(printFunction);
             WriteLine("Starting Parser " + VERSION, false);
             InitNativeLibrary();
             InitHuffmanCompression();

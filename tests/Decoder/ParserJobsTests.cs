@@ -223,6 +223,26 @@ namespace Jalrivo.Tests
         }
 
         [Fact]
+        public void ParseIsCachedInTheDatabaseTheCallerHandsIn()
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Samples.Temp, "elsewhere")).FullName;
+            var own = new SQLManager(null);
+            Environment.CurrentDirectory = cwd;
+            var parser = System.Threading.Tasks.Task.Run(() => new ParserManager(null, own)).Result;
+            var demo = FreshDemo(Sample("rtcw_beach.dm_60"));
+
+            parser.FullParseDemo(demo);
+            WaitFor(() => own.DemoExist(demo) || Sql.DemoExist(demo));
+            parser.DecoderRunning = parser.CutterRunning = false;
+            WaitFor(() => !parser.DecoderRunning);
+
+            Assert.True(own.DemoExist(demo));
+            Assert.False(Sql.DemoExist(demo));
+            own.Dispose();
+        }
+
+        [Fact]
         public void SecondParseOfTheSameRecordingComesFromTheCache()
         {
             var first = FullParse(Sample("q3_ctf_q3ctf1.dm_68"));
