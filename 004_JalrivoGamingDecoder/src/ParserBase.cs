@@ -99,7 +99,6 @@ namespace Jalrivo.Gaming.Decoder
         public virtual void ParseDemo()
         {
             Demo.CurrentFrame = 0;
-            Demo.FrameCount += 20;
             if (string.IsNullOrEmpty(Demo.MD5Hash))
             {
                 Demo.MD5Hash = Library.ComputeMD5Hash(Demo.DemoFullPath);
@@ -114,6 +113,7 @@ namespace Jalrivo.Gaming.Decoder
                     Demo.DemoLength = Library.MsecToTimestring(d);
                 }
             }
+            Demo.FrameCount += 20;
             if (Demo.FragMessages == null)
             {
                 Demo.FragMessages = new List<IPopupEvent>();

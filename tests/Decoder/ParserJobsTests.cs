@@ -104,11 +104,17 @@ namespace Jalrivo.Tests
         public void AnalyseCountsFramesAndLength()
         {
             var demo = FreshDemo(Sample("etpro_supply.dm_84"));
+            var parsed = FreshDemo(Sample("etpro_supply.dm_84"));
 
             Parser.AnalyseDemo(demo);
+            using (var parser = new ETParser(parsed))
+                parser.ParseDemo();
 
-            Assert.Equal(30, demo.FrameCount);
-            Assert.Equal("0:50", demo.DemoLength);
+            foreach (var d in new[] { demo, parsed })
+            {
+                Assert.Equal(30, d.FrameCount);
+                Assert.Equal("0:50", d.DemoLength);
+            }
         }
 
         [Fact]
