@@ -66,6 +66,8 @@ namespace Jalrivo.Gaming.Decoder
 
         private void UnRegisterCallbacks()
         {
+            if (_callbacks == null)
+                return;
             foreach (GCHandle handle in _callbacks)
             {
                 if (handle.IsAllocated)
