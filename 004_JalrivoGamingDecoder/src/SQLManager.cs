@@ -44,7 +44,11 @@ namespace Jalrivo.Gaming.Decoder {
 
 			_conn = new SQLiteConnection("Data Source=" + _dbpath.FullName);
 
-			_conn.Open();
+			try {
+				_conn.Open();
+			} catch (SQLiteException ex) {
+				WriteLine(ex.Message, true);
+			}
 
 			if (_conn.State != System.Data.ConnectionState.Open){
 				WriteLine("Could not open the database, running without DB support", true);
