@@ -73,11 +73,17 @@ namespace Jalrivo.Gaming.Decoder {
 
 			if (!DemoExist(demo) && IsDBAvailable){
 				IsInserting = true;
-				InsertDemo(demo);
-				InsertPlayers(demo);
-				InsertPopupEvents(demo);
-				InsertServerCommands(demo);
-				IsInserting = false;
+				try {
+					InsertDemo(demo);
+					InsertPlayers(demo);
+					InsertPopupEvents(demo);
+					InsertServerCommands(demo);
+				} catch (SQLiteException ex) {
+					WriteLine("Could not store " + demo.DemoName + ": " + ex.Message, true);
+					DeleteFromCache(demo);
+				} finally {
+					IsInserting = false;
+				}
 			}
 		}
 
@@ -581,10 +587,7 @@ namespace Jalrivo.Gaming.Decoder {
 					}
 				}
 
-				try {
-					transaction.Commit();
-				} catch {
-				}
+				transaction.Commit();
 			}
 		}
 

@@ -41,5 +41,24 @@ namespace Jalrivo.Tests
                 Assert.False(sql.DemoExist(demo));
             }
         }
+
+        [Fact]
+        public void FailedStoreIsReportedAndLeavesNoPartialDemo()
+        {
+            var demo = new Demo(DecoderRulesTests.TempFile(".dm_84")) { MD5Hash = Guid.NewGuid().ToString("N") };
+            demo.FragMessages = new List<IPopupEvent> { new PopupEvent() };
+            demo.SetDemoState(DemoState.Scanned);
+            var errors = new List<string>();
+
+            using (var sql = new SQLManager((message, error) => { if (error) errors.Add(message); }))
+            {
+                // The popup rows fail as on a full disk, after the demo row went in.
+                sql.ExecuteNonQuery("CREATE TEMP TRIGGER refuse BEFORE INSERT ON Popup BEGIN SELECT RAISE(ABORT, 'database or disk is full'); END");
+                sql.Demo2DB(demo);
+                Assert.False(sql.DemoExist(demo));
+            }
+            Assert.False(SQLManager.IsInserting);
+            Assert.Contains("database or disk is full", Assert.Single(errors));
+        }
     }
 }
