@@ -102,7 +102,7 @@ namespace Jalrivo.DemoParser.GUI
             str = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Red" : "Axis");
             this.themedListView1.Groups[1].Header = string.Concat(new object[] { this.themedListView1.Groups[1].Items.Count, " ", str, string.Format(" Player{0}", (this.themedListView1.Groups[1].Items.Count == 1 ? string.Empty : "s")) });
             this.themedListView1.Groups[2].Header = string.Concat(new object[] { this.themedListView1.Groups[2].Items.Count, " Spectating", string.Format(" Client{0}", (this.themedListView1.Groups[2].Items.Count == 1 ? string.Empty : "s")) });
-            if (base.Demo.ClientNumber >= 0 && this._players.Count > 0 && this._players.ContainsKey(this.Demo.Players[this.Demo.ClientNumber]))
+            if (base.Demo.ClientNumber >= 0 && this._players.Count > 0 && this.Demo.Players.ContainsKey(this.Demo.ClientNumber) && this._players.ContainsKey(this.Demo.Players[this.Demo.ClientNumber]))
             {
                 this.themedListView1.EnsureVisible(this._players[this.Demo.Players[this.Demo.ClientNumber]].Index);
                 this._players[this.Demo.Players[this.Demo.ClientNumber]].Selected = true;

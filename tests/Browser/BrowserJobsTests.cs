@@ -95,6 +95,9 @@ namespace Jalrivo.Tests
         public void SelectFillsTheInfoPanelAndCachedRecordingsLoadFromTheCache()
         {
             string folder = Samples.Folder();
+            // The recording client, 9, has no player yet.
+            File.WriteAllText(Path.Combine(folder, "rtcw_cash.dm_60"), File.ReadAllText(Path.Combine(folder, "rtcw_beach.dm_60"))
+                .Replace("client 0 31337", "client 9 31337"));
             GuiApp.Open(folder);
 
             GuiApp.Select("etpro_supply");
@@ -119,6 +122,10 @@ namespace Jalrivo.Tests
             GuiApp.WaitFor(() => q3.IsState(DemoState.Scanned));
             Assert.Equal(3, q3.Players[0].Kills);
             Assert.Equal(7, q3.FragMessages.Count);
+
+            GuiApp.Select("rtcw_cash");
+
+            Assert.Equal(new[] { "3 Allied Players", "3 Axis Players" }, GuiApp.Do(() => players.Groups.Cast<ListViewGroup>().Take(2).Select(g => g.Header).ToArray()));
         }
 
         [InOrder]
