@@ -1,7 +1,7 @@
 /*
  * A Windows Forms label that reads caret colour codes in its text and paints each visible
  * character in the colour chosen before it. Setting Text rebuilds a cached list of coloured
- * characters, and painting walks that list beside the cleaned text, drawing one character at a
+ * characters, and painting walks that list beside the text, drawing one character at a
  * time left to right.
  */
 using System;
@@ -66,10 +66,10 @@ namespace Jalrivo.DemoParser.GUI {
         }
 
         public void MeasureCharacterRangesRegions(PaintEventArgs e) {
-            string txt = CleanString(this.Text);
+            string txt = this.Text;
             float x = 0;
             for(int i = 0; i < txt.Length; i++) {
-                // Drawing stops at whichever is shorter, the cleaned text or the coloured list.
+                // Drawing stops at whichever is shorter, the text or the coloured list.
                 if(i >= _lst.Count) { return; }
                 ColoredChar c = _lst[i];
                 TextRenderer.DrawText(e.Graphics, c.key, this.Font, new Point((int)x, 0), c.color);

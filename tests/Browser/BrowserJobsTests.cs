@@ -95,9 +95,9 @@ namespace Jalrivo.Tests
         public void SelectFillsTheInfoPanelAndCachedRecordingsLoadFromTheCache()
         {
             string folder = Samples.Folder();
-            // The recording client, 9, has no player yet.
+            // The recording client, 9, has no player yet; the server name has a dollar and ends in red.
             File.WriteAllText(Path.Combine(folder, "rtcw_cash.dm_60"), File.ReadAllText(Path.Combine(folder, "rtcw_beach.dm_60"))
-                .Replace("client 0 31337", "client 9 31337"));
+                .Replace("client 0 31337", "client 9 31337").Replace("^7OSP ^1Beach ^7Scrim", "^7Ca$h Cu^1p"));
             GuiApp.Open(folder);
 
             GuiApp.Select("etpro_supply");
@@ -126,6 +126,14 @@ namespace Jalrivo.Tests
             GuiApp.Select("rtcw_cash");
 
             Assert.Equal(new[] { "3 Allied Players", "3 Axis Players" }, GuiApp.Do(() => players.Groups.Cast<ListViewGroup>().Take(2).Select(g => g.Header).ToArray()));
+            var name = GuiApp.Do(() => Frame.pnlMainInfo.Controls.Find("lblServerName", true).OfType<ColoredLabel>().Single());
+            using (var shown = new System.Drawing.Bitmap(name.Width, name.Height))
+            using (var g = System.Drawing.Graphics.FromImage(shown))
+            {
+                g.Clear(System.Drawing.Color.White);
+                GuiApp.Raise(name, "OnPaint", new PaintEventArgs(g, name.ClientRectangle));
+                Assert.Contains(Enumerable.Range(0, shown.Width * shown.Height).Select(i => shown.GetPixel(i % shown.Width, i / shown.Width)), c => c.R > 200 && c.G < 100 && c.B < 100);
+            }
         }
 
         [InOrder]
