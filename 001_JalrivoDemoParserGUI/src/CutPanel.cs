@@ -204,6 +204,9 @@ namespace Jalrivo.DemoParser.GUI
                 case CutType.SNAPCOUNT:
                     cmbType.SelectedIndex = 2;
                     break;
+                default:
+                    cmbType.SelectedIndex = -1;
+                    break;
             }
             cmbType.UpdateCueText();
         }
@@ -225,7 +228,7 @@ namespace Jalrivo.DemoParser.GUI
 
             UpdateExportName();
 
-            EditFlags cutflags = Demo.ExportSettings.ExportFlags;
+            _flags = Demo.ExportSettings.ExportFlags;
 
             _initializing = false;
 

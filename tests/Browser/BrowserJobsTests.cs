@@ -258,6 +258,24 @@ namespace Jalrivo.Tests
             Assert.DoesNotContain(lines, l => l.Contains("chat "));
             Assert.DoesNotContain(lines, l => l.StartsWith("ent "));
             Assert.Contains(lines, l => l.StartsWith("cmd ") && l.Contains("cpm \""));
+
+            // The next recording's cut takes its own flags and the cut type chosen for it.
+            game = GameFolder(SupportedGame.ET, "etpro");
+            Parsed(Samples.Folder(), "etpro_supply");
+            GuiApp.Do(() =>
+            {
+                panel.cmbType.SelectedIndex = 0;
+                panel.txtStartTime.Text = "105000";
+                panel.txtEndTime.Text = "130000";
+                GuiApp.Find<Button>(panel, "btnCut").PerformClick();
+            });
+
+            cut = Path.Combine(game, "etpro", "demos", "Ultraviolet", "cut_105000-130000_etpro_supply.dm_84");
+            GuiApp.WaitFor(() => File.Exists(cut) && File.ReadAllLines(cut).Any(l => l == "snap 130000"));
+            Thread.Sleep(200);
+            lines = File.ReadAllLines(cut);
+            Assert.Equal("snap 105000", lines.First(l => l.StartsWith("snap ")));
+            Assert.Contains(lines, l => l.Contains("chat "));
         }
 
         [InOrder]
