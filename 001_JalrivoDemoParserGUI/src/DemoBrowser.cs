@@ -216,7 +216,9 @@ namespace Jalrivo.DemoParser.GUI
             Array.Sort(directories, delegate(DirectoryInfo a, DirectoryInfo b) { return string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase); });
             Array.Sort(files, delegate(FileInfo a, FileInfo b) { return string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase); });
 
+            // The rows of the folder before go, and with them their ColumnsChanged handlers.
             this._items.Clear();
+            ColumnsChanged = null;
             this._searchResult = null;
 
             if (directory.Parent != null)

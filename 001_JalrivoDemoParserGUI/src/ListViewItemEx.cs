@@ -49,8 +49,8 @@ namespace Jalrivo.DemoParser.GUI
             // a directory row gets the bold font.
             this.UpdateColumns();
 
-            // The handler is attached to a static event, so every item created stays subscribed
-            // and rebuilds on each column change.
+            // The handler is attached to a static event; DemoBrowser drops it with the row on its
+            // next listing.
             DemoBrowser.ColumnsChanged += DemoBrowser_ColumnsChanged;
         }
 

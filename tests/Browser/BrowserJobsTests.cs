@@ -89,6 +89,12 @@ namespace Jalrivo.Tests
             GuiApp.Do(() => search.Text = "Viper");
             Assert.Equal(new[] { "Parent Directory", "sub", "q3_ctf_q3ctf1" }, GuiApp.Do(() => GuiApp.List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
             GuiApp.Do(() => search.Text = "");
+
+            var rows = GuiApp.Do(() => GuiApp.List.Items.Cast<ListViewItem>().Select(i => new WeakReference(i)).ToArray());
+            GuiApp.Open(folder);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.DoesNotContain(rows, r => r.IsAlive);
         }
 
         [InOrder]
