@@ -121,7 +121,9 @@ namespace Jalrivo.DemoParser.GUI
 
             string str = GetStringValue(key);
 
-            val = float.Parse(str, numberStyles);
+            bool suc = float.TryParse(str, numberStyles, null, out val);
+            if (!suc)
+                val = -1f;
             
             return val;
         }

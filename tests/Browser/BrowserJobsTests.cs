@@ -366,6 +366,7 @@ namespace Jalrivo.Tests
             Assert.False(File.Exists(copy));
             Assert.True(Frame.IsDisposed || !Frame.Visible);
             Assert.Equal(folder, new RegistryManager(@"Software\Ultraviolet\DemoParser", Registry.CurrentUser).GetStringValue("LastDirectory"));
+            Assert.Equal(-1f, new RegistryManager(@"Software\Ultraviolet\DemoParser", Registry.CurrentUser).GetFloatValue("NoSuchValue"));
         }
     }
 }
