@@ -179,8 +179,8 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo.IsState(DemoState.Scanned))
             {
                 lblDemoInfo.Text = String.Format("Parsed in: {0} {1} {2} msecs ({3} Frames)",
-                                                    Demo.ScanTime.Seconds,
-                                                    Demo.ScanTime.Seconds <= 1 && Demo.ScanTime.Seconds >= 1 ? "second" : "seconds",
+                                                    (int)Demo.ScanTime.TotalSeconds,
+                                                    (int)Demo.ScanTime.TotalSeconds <= 1 && (int)Demo.ScanTime.TotalSeconds >= 1 ? "second" : "seconds",
                                                     Demo.ScanTime.Milliseconds,
                                                     Demo.FrameCount);
             }
@@ -195,8 +195,8 @@ namespace Jalrivo.DemoParser.GUI
             if (Demo.IsState(DemoState.Scanned))
             {
                 lblDemoInfo.Text = String.Format("Parsed in: {0} {1} {2} msecs ({3} Frames)",
-                                                    Demo.ScanTime.Seconds,
-                                                    Demo.ScanTime.Seconds <= 1 && Demo.ScanTime.Seconds >= 1 ? "second" : "seconds",
+                                                    (int)Demo.ScanTime.TotalSeconds,
+                                                    (int)Demo.ScanTime.TotalSeconds <= 1 && (int)Demo.ScanTime.TotalSeconds >= 1 ? "second" : "seconds",
                                                     Demo.ScanTime.Milliseconds,
                                                     Demo.FrameCount);
             }
