@@ -43,7 +43,7 @@ namespace Jalrivo.DemoParser.GUI
 
             // The saved game folder is two levels above the chosen one. For example, choosing
             // C:\QL\baseq3\demos saves C:\QL.
-            this.SetPath(directory.Parent.Parent);
+            this.SetPath(directory.Parent == null ? null : directory.Parent.Parent);
         }
     }
 }
