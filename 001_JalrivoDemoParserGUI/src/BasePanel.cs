@@ -122,6 +122,11 @@ namespace Jalrivo.DemoParser.GUI
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                GUIManager.UpdateGUIPanel -= this.UpdateTab;
+            }
+
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
