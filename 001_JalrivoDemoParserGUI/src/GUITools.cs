@@ -32,6 +32,8 @@ namespace Jalrivo.DemoParser.GUI {
                 key = shInfo.iIcon.ToString();
                 if (!list.Images.ContainsKey(key)) 
                     list.Images.Add(key, smallIcon);    
+                else
+                    smallIcon.Dispose();
             }
 
             if (list.Images.ContainsKey(key))
@@ -64,6 +66,8 @@ namespace Jalrivo.DemoParser.GUI {
                 key = shInfo.iIcon.ToString();
                 if (!list.Images.ContainsKey(key))
                     list.Images.Add(key, smallIcon);
+                else
+                    smallIcon.Dispose();
             }
 
             if (list.Images.ContainsKey(key))

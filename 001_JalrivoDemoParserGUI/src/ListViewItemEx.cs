@@ -18,6 +18,11 @@ namespace Jalrivo.DemoParser.GUI
     public class ListViewItemEx : ListViewItem, IListViewItem
     {
         /// <summary>
+        /// The bold font of the directory rows, one for all of them.
+        /// </summary>
+        private static readonly Font BoldFont = new Font("Segoe UI", 9f, FontStyle.Bold);
+
+        /// <summary>
         /// Gets the Demo Object associated with this ListViewItem.
         /// </summary>
         /// <value>
@@ -145,7 +150,7 @@ namespace Jalrivo.DemoParser.GUI
                     // Only directory rows that use image 0 are shown in bold.
                     if (this.IsDirectoryItem && this.ImageIndex == 0)
                     {
-                        Font = new Font("Segoe UI", 9f, FontStyle.Bold);
+                        Font = BoldFont;
                     }
                 }
                 else if (col.Visible)

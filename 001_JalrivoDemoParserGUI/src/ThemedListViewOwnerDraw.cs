@@ -89,7 +89,7 @@ namespace Jalrivo.DemoParser.GUI
                 {
                     using (LinearGradientBrush gB = new LinearGradientBrush(rect, HeaderStartColor, HeaderEndColor, 90.0f))
                     {
-                        using (Pen p = new Pen(new SolidBrush(HeaderBorderColor)))
+                        using (Pen p = new Pen(HeaderBorderColor))
                         {
 
 
@@ -143,7 +143,7 @@ namespace Jalrivo.DemoParser.GUI
 
 
                             // To the right there is a border in a slightly darker color
-                            using (Pen innerP = new Pen(new SolidBrush(Color.FromArgb(180, HeaderBorderColor))))
+                            using (Pen innerP = new Pen(Color.FromArgb(180, HeaderBorderColor)))
                             {
                                 // The line sits one pixel left of this cell, at 180 of 255
                                 // opacity, marking its edge with the previous column.

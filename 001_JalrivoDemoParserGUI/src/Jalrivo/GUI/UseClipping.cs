@@ -39,6 +39,7 @@ namespace Jalrivo.GUI
         public void Dispose()
         {
             _g.Clip = _old;
+            _old.Dispose();
         }
     }
 }
