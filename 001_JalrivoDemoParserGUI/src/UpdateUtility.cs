@@ -22,8 +22,9 @@ namespace Jalrivo.DemoParser.GUI {
             HttpWebResponse response;
 
             try {
-                response = (HttpWebResponse)request.GetResponse();
-                if (response.StatusCode != HttpStatusCode.OK) return;
+                using (response = (HttpWebResponse)request.GetResponse()) {
+                    if (response.StatusCode != HttpStatusCode.OK) return;
+                }
             } catch {
                 return;
             }
@@ -37,6 +38,7 @@ namespace Jalrivo.DemoParser.GUI {
             } catch (Exception Ex) {
                 MessageBox.Show("Could not reach update Server:\r\n" + Ex.Message);
             }
+            textReader.Close();
 
             XmlNodeList list = d.GetElementsByTagName("Decoder");
             foreach (XmlNode n in list) {
