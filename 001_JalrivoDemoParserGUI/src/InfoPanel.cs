@@ -185,6 +185,9 @@ namespace Jalrivo.DemoParser.GUI
         {
             if (p.Team == Team.Spectator)
             {
+                lv.SubItems[1].Text = p.CleanName;
+                lv.SubItems[2].Text = "-";
+                lv.SubItems[3].Text = "-";
                 return lv;
             }
             lv.SubItems[1].Text = p.CleanName;
