@@ -43,7 +43,10 @@ namespace Jalrivo.DemoParser.GUI
             if (rk == null) return null;
 
             if (!ContainsValue(rk, KeyName))
+            {
+                rk.Close();
                 return null;
+            }
 
             // Get the Value
             object value = rk.GetValue(KeyName.ToUpper());
