@@ -316,6 +316,11 @@ namespace Jalrivo.DemoParser.GUI
                 txtEndTime.Text = "0";
                 return;
             }
+            if (iStart >= iEnd)
+            {
+                GUIManager.SetStatusmessage("The cut has to end after its start", true);
+                return;
+            }
 
             Demo.ExportSettings.StartTime = iStart;
             Demo.ExportSettings.StopTime = iEnd;

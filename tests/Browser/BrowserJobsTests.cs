@@ -282,6 +282,15 @@ namespace Jalrivo.Tests
             lines = File.ReadAllLines(cut);
             Assert.Equal("snap 105000", lines.First(l => l.StartsWith("snap ")));
             Assert.Contains(lines, l => l.Contains("chat "));
+
+            // A cut that ends before its start writes nothing.
+            GuiApp.Do(() =>
+            {
+                panel.txtStartTime.Text = "130000";
+                panel.txtEndTime.Text = "105000";
+                GuiApp.Find<Button>(panel, "btnCut").PerformClick();
+            });
+            Assert.False(File.Exists(Path.Combine(game, "etpro", "demos", "Ultraviolet", "cut_130000-105000_etpro_supply.dm_84")));
         }
 
         [InOrder]
