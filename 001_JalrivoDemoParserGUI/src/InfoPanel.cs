@@ -183,14 +183,13 @@ namespace Jalrivo.DemoParser.GUI
 
         private ListViewItem UpdateListViewItem(IPlayer p, ListViewItem lv)
         {
+            lv.SubItems[1].Text = p.CleanName;
             if (p.Team == Team.Spectator)
             {
-                lv.SubItems[1].Text = p.CleanName;
                 lv.SubItems[2].Text = "-";
                 lv.SubItems[3].Text = "-";
                 return lv;
             }
-            lv.SubItems[1].Text = p.CleanName;
             lv.SubItems[2].Text = p.Kills.ToString();
             lv.SubItems[3].Text = p.Deaths.ToString();
             lv.SubItems[4].Text = (p.Gibs == 0 ? "-" : p.Gibs.ToString());
