@@ -3,7 +3,7 @@
  *
  * Why: the real decoder (Huffman-coded, delta-compressed network messages of four games, and
  * re-encoding for cuts) can't be had. This stand-in exports exactly the functions that
- * DecoderLibWrapper (002_JalrivoGamingDecoder/src/LibDemoDecode.cs) declares, with the struct
+ * DecoderLibWrapper (Jalrivo.Gaming.Decoder/src/LibDemoDecode.cs) declares, with the struct
  * layouts of the managed side, and does the real work on a plain-text stand-in recording format
  * (same file extensions as the real recordings), one record a line:
  *

@@ -1,10 +1,10 @@
 /*
  * STAND-IN: a plain native stand-in for the few Windows-API entry points that Mono lacks and
- * that the browser (001) calls. It is not Windows: it has no theme, no shell icon, no desktop
+ * that the browser calls. It is not Windows: it has no theme, no shell icon, no desktop
  * composition, a fixed drive type and finds no foreign window. It is built by gcc from
- * 001_JalrivoDemoParserGUI/Jalrivo.DemoParser.GUI.csproj into the program's folder as
+ * Jalrivo.DemoParser.GUI/Jalrivo.DemoParser.GUI.csproj into the program's folder as
  * libWinApi.so and mapped, for os="!windows" only, by dllmap/dllentry in the program's
- * .config (001_JalrivoDemoParserGUI/app.config). On Windows the real DLLs are used.
+ * .config (Jalrivo.DemoParser.GUI/app.config). On Windows the real DLLs are used.
  */
 #include <stdint.h>
 #include <stddef.h>
