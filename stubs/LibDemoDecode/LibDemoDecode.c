@@ -82,14 +82,14 @@ typedef struct {
     unsigned char output[512];
 } etproMsg_t;
 
-typedef struct {                /* Entity, EtMedia.cs; only these fields are used here */
+typedef struct {                /* Entity, DecoderTypes.cs; only these fields are used here */
     int number;                 /* @0   */
     int eType;                  /* @4   */
     unsigned char other[292];   /* eFlags .. generic1 */
     int remove;                 /* @300 */
 } Entity;                       /* 304 bytes */
 
-typedef struct {                /* PlayerState, EtMedia.cs; only these fields are used here */
+typedef struct {                /* PlayerState, DecoderTypes.cs; only these fields are used here */
     unsigned char head[84];     /* commandTime .. eventSequence */
     int events[4];              /* @84  */
     unsigned char other[1008];  /* eventParms .. grapplePoint */

@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""STAND-IN for the browser's update server (job G11); the real server can't be had.
+"""STAND-IN for the browser's update server; the real server can't be had.
 
 UpdateUtility asks http://decoder-updates.example (any 200 answer means "available") and then
 reads http://decoder-updates.example/decoder.xml. Mono's HttpWebRequest sends both requests to
