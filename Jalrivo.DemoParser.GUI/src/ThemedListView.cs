@@ -295,7 +295,7 @@ namespace Jalrivo.DemoParser.GUI
         {
             // With LockColumnSize on, Control plus key value 107 is marked handled and never
             // reaches the base handler.
-            if (e.KeyValue == 107 && e.Modifiers == Keys.Control && LockColumnSize)
+            if (e.KeyCode == Keys.Add && e.Modifiers == Keys.Control && LockColumnSize)
             {
                 e.Handled = true;
                 return;
