@@ -117,7 +117,7 @@ namespace Jalrivo.DemoParser.GUI {
         Color GetColorForKey(char key) {
             // Adds 16 and keeps the low five bits. For example, '1' (49) gives 65 & 31 = 1, which
             // selects "#ff0000".
-            return ColorTranslator.FromHtml(colors[((key + 16) & ((int)32 - 1))]);
+            return ColorTranslator.FromHtml(colors[((key + 16) & (32 - 1))]);
         }
     }
 }
