@@ -15,9 +15,9 @@ namespace Jalrivo.DemoParser.GUI
     [ToolboxBitmap(typeof(ListView))]
     public class ThemedListViewOwnerDraw : ThemedListView
     {
-        private Color _color1;
-        private Color _color2;
-        private Color _color3;
+        private Color _headerStartColor;
+        private Color _headerEndColor;
+        private Color _headerBorderColor;
 
         /// <summary>
         /// Shared by every header paint; each factor is the share of the end color at the matching
@@ -173,9 +173,9 @@ namespace Jalrivo.DemoParser.GUI
         /// </summary>
         public Color HeaderBorderColor
         {
-            get { return _color3; }
+            get { return _headerBorderColor; }
             // Invalidate makes the header repaint with the new color at once.
-            set { _color3 = value; this.Invalidate(); }
+            set { _headerBorderColor = value; this.Invalidate(); }
         }
 
         /// <summary>
@@ -183,8 +183,8 @@ namespace Jalrivo.DemoParser.GUI
         /// </summary>
         public Color HeaderEndColor
         {
-            get { return _color2; }
-            set { _color2 = value; this.Invalidate(); }
+            get { return _headerEndColor; }
+            set { _headerEndColor = value; this.Invalidate(); }
         }
 
 
@@ -193,8 +193,8 @@ namespace Jalrivo.DemoParser.GUI
         /// </summary>
         public Color HeaderStartColor
         {
-            get { return _color1; }
-            set { _color1 = value; this.Invalidate(); }
+            get { return _headerStartColor; }
+            set { _headerStartColor = value; this.Invalidate(); }
         }
 
     }
