@@ -91,12 +91,12 @@ namespace Jalrivo.Gaming.Decoder
             switch (cmd.Type)
             {
                 case ServerCommandType.VCHAT:
-                    message = (string)cmd.Data[4];
+                    message = cmd.Data[4];
                     int.TryParse(cmd.Data[2], out playerID);
                     name = Demo.Players[playerID].CleanName;
                     break;
                 case ServerCommandType.VTCHAT:
-                    message = (string)cmd.Data[4];
+                    message = cmd.Data[4];
                     int.TryParse(cmd.Data[2], out playerID);
                     if (Demo.Players.ContainsKey(playerID) == false)
                         name = "unknown";

@@ -294,16 +294,16 @@ namespace Jalrivo.Gaming.Decoder {
 
 						if (demo.Players.ContainsKey(player.ClientNum)) {
 							(demo.Players[player.ClientNum] as Player).Update(player.InfoString);
-							(demo.Players[player.ClientNum] as Player).DamageGiven = player.DamageGiven;
-							(demo.Players[player.ClientNum] as Player).DamageTaken = player.DamageTaken;
-							(demo.Players[player.ClientNum] as Player).Deaths = player.Deaths;
-							(demo.Players[player.ClientNum] as Player).Efficiency = player.Efficiency;
-							(demo.Players[player.ClientNum] as Player).Gibs = player.Gibs;
-							(demo.Players[player.ClientNum] as Player).Kills = player.Kills;
-							(demo.Players[player.ClientNum] as Player).Score = player.Score;
-							(demo.Players[player.ClientNum] as Player).SelfKills = player.SelfKills;
-							(demo.Players[player.ClientNum] as Player).TeamDamage = player.TeamDamage;
-							(demo.Players[player.ClientNum] as Player).TeamKills = player.TeamKills;
+							demo.Players[player.ClientNum].DamageGiven = player.DamageGiven;
+							demo.Players[player.ClientNum].DamageTaken = player.DamageTaken;
+							demo.Players[player.ClientNum].Deaths = player.Deaths;
+							demo.Players[player.ClientNum].Efficiency = player.Efficiency;
+							demo.Players[player.ClientNum].Gibs = player.Gibs;
+							demo.Players[player.ClientNum].Kills = player.Kills;
+							demo.Players[player.ClientNum].Score = player.Score;
+							demo.Players[player.ClientNum].SelfKills = player.SelfKills;
+							demo.Players[player.ClientNum].TeamDamage = player.TeamDamage;
+							demo.Players[player.ClientNum].TeamKills = player.TeamKills;
 						} else {
 							demo.Players.Add(player.ClientNum, player);
 						}
