@@ -16,9 +16,8 @@ namespace Jalrivo.Gaming.Decoder
             etproMsg_t _msg;
             _msg.input = new char[512];
             _msg.output = new byte[512];
-            string str = encoded;
-            int copyLen = Math.Min(str.Length, _msg.input.Length - 1);
-            str.CopyTo(0, _msg.input, 0, copyLen);
+            int copyLen = Math.Min(encoded.Length, _msg.input.Length - 1);
+            encoded.CopyTo(0, _msg.input, 0, copyLen);
             msgLen = DecoderLibWrapper.Base64Decode(ref _msg);
             if (msgLen < 0)
             {

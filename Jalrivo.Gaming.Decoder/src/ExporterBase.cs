@@ -94,8 +94,7 @@ namespace Jalrivo.Gaming.Decoder
 
         private void OnWriteServerCommand(ref serverCommand_t ex)
         {
-            string string_s = ex.str;
-            ServerCommand command = new ServerCommand(string_s, ex.number);
+            ServerCommand command = new ServerCommand(ex.str, ex.number);
             if (command == null)
                 return;
             if (command.IsConfigString == true)
@@ -117,7 +116,6 @@ namespace Jalrivo.Gaming.Decoder
             }
 
             ex.remove = RemoveServerCommand(command);
-            string_s = null;
         }
 
         private void WritePlayer(ref IPlayer writePlayer, int clientNr)
