@@ -78,8 +78,8 @@ namespace Jalrivo.Gaming.Decoder {
 		/// <returns>Returns true if the entity matches the requested event type.</returns>
 		public bool IsEvent(ET_EventType eventType, Entity ent) {
 			var t = -1;
-			if (ent.eType > 61) {
-				t = ent.eType - 61; //In etproGame team-sounds events are offset by EV_TEAMSOUND_OFFSET if the teamUpdate flag is set, then in ET itself that is reversed.
+			if (ent.eType > (int)ET_EntityTypes.ET_EVENTS) {
+				t = ent.eType - (int)ET_EntityTypes.ET_EVENTS; //In etproGame team-sounds events are offset by EV_TEAMSOUND_OFFSET if the teamUpdate flag is set, then in ET itself that is reversed.
 			} else {
 				t = ent.eType;
 			}
