@@ -22,11 +22,11 @@ namespace Jalrivo.Gaming.Decoder
 
         public void Parse()
         {
-            int f = 0;
-            int c = 0;
-            DecoderLibWrapper.ParseDemoHeader(_demo.DemoFullPath, ref c, ref f, _demo.DemoType, _configstringDelegate);
-            _demo.ClientNumber = c;
-            _demo.DemoFeed = f;
+            int demoSeed = 0;
+            int clientNumber = 0;
+            DecoderLibWrapper.ParseDemoHeader(_demo.DemoFullPath, ref clientNumber, ref demoSeed, _demo.DemoType, _configstringDelegate);
+            _demo.ClientNumber = clientNumber;
+            _demo.DemoFeed = demoSeed;
             if (_demo.DemoType == SupportedGame.QL)
             {
                 _demo.ClientNumber = -1;

@@ -107,12 +107,12 @@ namespace Jalrivo.Gaming.Decoder
             }
             if (Demo.FrameCount == 0)
             {
-                int fc = 0, d = 0;
-                DecoderLibWrapper.AnalyseDemo(Demo.DemoFullPath, ref fc, ref d);
-                Demo.FrameCount = fc;
+                int frameCount = 0, duration = 0;
+                DecoderLibWrapper.AnalyseDemo(Demo.DemoFullPath, ref frameCount, ref duration);
+                Demo.FrameCount = frameCount;
                 if (string.IsNullOrEmpty(Demo.DemoLength))
                 {
-                    Demo.DemoLength = Library.MsecToTimestring(d);
+                    Demo.DemoLength = Library.MsecToTimestring(duration);
                 }
             }
             Demo.FrameCount += 20;

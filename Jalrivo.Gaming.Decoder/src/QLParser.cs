@@ -18,9 +18,9 @@ namespace Jalrivo.Gaming.Decoder
             int startIndex = str.IndexOf("\"", 0) + 1;
             int endIndex = str.LastIndexOf("\"");
             string text = str.Substring(startIndex, endIndex - startIndex);
-            int p = -1;
-            string[] t = cmd.FullCommand.Split(new char[0]);
-            int.TryParse(t[1], out p);
+            int clientNum = -1;
+            string[] parts = cmd.FullCommand.Split(new char[0]);
+            int.TryParse(parts[1], out clientNum);
             cmd.Message = text.Replace("\x19", "");
             cmd.Name = string.Empty;
             cmd.GameState = GameStateType.GS_INITIALIZE;
