@@ -196,7 +196,7 @@ namespace Jalrivo.Gaming.Decoder
         {
         }
 
-        public virtual void OnWriteDeltaEntity(ref Entity eType)
+        public virtual void OnWriteDeltaEntity(ref Entity to)
         {
         }
 

@@ -216,15 +216,15 @@ namespace Jalrivo.Gaming.Decoder
             if (cmd.IsConfigString)
             {
                 string cs = "cs " + cmd.Data[1];
-                int clientSlot = int.Parse(cmd.Data[1]);
+                int index = int.Parse(cmd.Data[1]);
                 string clientInfo = cmd.FullCommand.Substring((cs.Length + 1)).Replace("\"", "").Replace("\n", "");
-                if (Demo.IsClientSlot(clientSlot))
+                if (Demo.IsClientSlot(index))
                 {
-                    OnPlayerInfoChanged(Demo.ClientSlotForIndex(clientSlot), clientInfo);
+                    OnPlayerInfoChanged(Demo.ClientSlotForIndex(index), clientInfo);
                 }
                 else
                 {
-                    OnGamesStateChanged(clientSlot, clientInfo);
+                    OnGamesStateChanged(index, clientInfo);
                 }
                 LastServerCommandNum = number;
             }
