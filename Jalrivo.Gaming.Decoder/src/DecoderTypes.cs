@@ -33,7 +33,7 @@ namespace Jalrivo.Gaming.Decoder
 
     public delegate void Integer_Delegate(int intValue);
 
-    public delegate void Frame_Parsed_Delegate(bool arg1, bool arg2, int arg3, int arg4);
+    public delegate void Frame_Parsed_Delegate(bool gamestateParsed, bool snapshotParsed, int clientNr, int msgNr);
 
     public delegate void PrintMessageHandler(string message, bool isError);
 
