@@ -50,7 +50,7 @@ namespace Jalrivo.Gaming.Decoder
         }
 
         /// <summary>
-        /// Read from the inside player list; a set has nowhere to go, as the names are not stored.
+        /// Read from the players list; a set has nowhere to go, as the names are not stored.
         /// </summary>
         public string TargetName
         {

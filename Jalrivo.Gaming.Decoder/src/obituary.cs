@@ -1,7 +1,7 @@
 /*
  * Presents one kill message as read-only properties over internal fields that are set within the
  * assembly. It resolves the attacker and target client numbers to clean display names through the
- * inside player list.
+ * players list.
  */
 using System;
 using System.Collections.Generic;
@@ -16,17 +16,17 @@ namespace Jalrivo.Gaming.Decoder
     public partial class obituary : IPopupEvent
     {
         /// <summary>
-        /// Scans inside for the first player whose ClientNum equals attacker and returns its
+        /// Scans players for the first player whose ClientNum equals attacker and returns its
         /// CleanName, or "N/A" when none matches. The list is walked twice, once by Exists and
-        /// again by Find. A null inside throws.
+        /// again by Find. A null players list throws.
         /// </summary>
         public string attackerName
         {
             get
             {
-                if (inside.Exists(p => p.ClientNum == attacker))
+                if (players.Exists(p => p.ClientNum == attacker))
                 {
-                    return inside.Find(p => p.ClientNum == attacker).CleanName;
+                    return players.Find(p => p.ClientNum == attacker).CleanName;
                 }
                 return "N/A";
             }
@@ -58,9 +58,9 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                if (inside.Exists(p => p.ClientNum == target))
+                if (players.Exists(p => p.ClientNum == target))
                 {
-                    return inside.Find(p => p.ClientNum == target).CleanName;
+                    return players.Find(p => p.ClientNum == target).CleanName;
                 }
                 return "N/A";
             }
@@ -81,7 +81,7 @@ namespace Jalrivo.Gaming.Decoder
         /// Both name properties read this list on every call, so it must already hold the players
         /// whose names are to be resolved.
         /// </summary>
-        public List<IPlayer> inside;
+        public List<IPlayer> players;
         public Int32 deathTime;
         public int time
         {
