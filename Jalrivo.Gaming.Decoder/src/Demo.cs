@@ -333,7 +333,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-                return ((int)Protocol < 51);
+                return (Protocol < Protocol.SEMISUPPORTED);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             get
             {
-				return ((int) Protocol > 20 && (int) Protocol < 30);
+				return (Protocol > Protocol.ET && Protocol < Protocol.ETTV);
             }
         }
 
@@ -492,31 +492,31 @@ namespace Jalrivo.Gaming.Decoder
             if (this.Protocol == Protocol.NONE)
                 return;
 
-            if ((int)Protocol > 10 && (int)Protocol < 20)
+            if (Protocol > Protocol.Q3 && Protocol < Protocol.ET)
             {
                 Config = new ETConfig();
                 return;
             }
 
-            if ((int)Protocol > 20 && (int)Protocol < 30)
+            if (Protocol > Protocol.ET && Protocol < Protocol.ETTV)
             {
                 Config = new ETConfig();
                 return;
             }
 
-            if ((int)Protocol > -1 && (int)Protocol < 10)
+            if (Protocol > Protocol.START && Protocol < Protocol.Q3)
             {
                 Config = new Q3Config();
                 return;
             }
 
-            if ((int)Protocol > 60 && (int)Protocol < 70)
+            if (Protocol > Protocol.RTCW && Protocol < Protocol.QUAKELIVE)
             {
                 Config = new QLConfig();
                 return;
             }
 
-            if ((int)Protocol > 30 && (int)Protocol < 60)
+            if (Protocol > Protocol.ETTV && Protocol < Protocol.RTCW)
             {
                 Config = new RTCWConfig();
             }
