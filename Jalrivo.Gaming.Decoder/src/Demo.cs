@@ -128,7 +128,7 @@ namespace Jalrivo.Gaming.Decoder
         {
             if (remove)
             {
-                this.CurrentState = (DemoState)(this.CurrentState & ~state);
+                this.CurrentState = this.CurrentState & ~state;
                 return;
             }
 
