@@ -39,19 +39,17 @@ namespace Jalrivo.DemoParser.GUI
 
         private bool CanUpdate(int percent)
         {
-            int p = percent;
-
-            if (p <= this.OldPercent)
+            if (percent <= this.OldPercent)
             {
                 return false;
             }
 
-            if ((p % this.UpdateIntervall) != 0)
+            if ((percent % this.UpdateIntervall) != 0)
             {
                 return false;
             }
 
-            this.OldPercent = p;
+            this.OldPercent = percent;
             return true;
         }
 
