@@ -131,8 +131,7 @@ namespace Jalrivo.DemoParser.GUI
                     {
                         continue;
                     }
-                    string str = Library.CleanString(value.Message).Replace(">>>", "").Trim();
-                    this.lblObjectiveInfo.Text = str;
+                    this.lblObjectiveInfo.Text = Library.CleanString(value.Message).Replace(">>>", "").Trim();
                 }
             }
         }
