@@ -97,10 +97,10 @@ namespace Jalrivo.DemoParser.GUI
                 this.FillPlayerList(Team.Spectator);
                 this.FillPlayerList(Team.Unknown);
             }
-            string str = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Blue" : "Allied");
-            this.themedListView1.Groups[0].Header = string.Concat(new object[] { this.themedListView1.Groups[0].Items.Count, " ", str, string.Format(" Player{0}", (this.themedListView1.Groups[0].Items.Count == 1 ? string.Empty : "s")) });
-            str = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Red" : "Axis");
-            this.themedListView1.Groups[1].Header = string.Concat(new object[] { this.themedListView1.Groups[1].Items.Count, " ", str, string.Format(" Player{0}", (this.themedListView1.Groups[1].Items.Count == 1 ? string.Empty : "s")) });
+            string teamName = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Blue" : "Allied");
+            this.themedListView1.Groups[0].Header = string.Concat(new object[] { this.themedListView1.Groups[0].Items.Count, " ", teamName, string.Format(" Player{0}", (this.themedListView1.Groups[0].Items.Count == 1 ? string.Empty : "s")) });
+            teamName = (base.Demo.DemoType == SupportedGame.Q3 || base.Demo.DemoType == SupportedGame.QL ? "Red" : "Axis");
+            this.themedListView1.Groups[1].Header = string.Concat(new object[] { this.themedListView1.Groups[1].Items.Count, " ", teamName, string.Format(" Player{0}", (this.themedListView1.Groups[1].Items.Count == 1 ? string.Empty : "s")) });
             this.themedListView1.Groups[2].Header = string.Concat(new object[] { this.themedListView1.Groups[2].Items.Count, " Spectating", string.Format(" Client{0}", (this.themedListView1.Groups[2].Items.Count == 1 ? string.Empty : "s")) });
             if (base.Demo.ClientNumber >= 0 && this._players.Count > 0 && this.Demo.Players.ContainsKey(this.Demo.ClientNumber) && this._players.ContainsKey(this.Demo.Players[this.Demo.ClientNumber]))
             {
@@ -125,13 +125,13 @@ namespace Jalrivo.DemoParser.GUI
             this.toolTip.SetToolTip(this.lblCutInfo, string.Empty);
             if ((base.Demo.DemoType == SupportedGame.ET && base.Demo.ServerMod.ToLower().Equals("etpro") || base.Demo.DemoType == SupportedGame.RTCW) && base.Demo.ChatList != null)
             {
-                foreach (IServerCommand value in base.Demo.ChatList.Values)
+                foreach (IServerCommand command in base.Demo.ChatList.Values)
                 {
-                    if (value.IsChatMessage || !Library.CleanString(value.FullCommand).Contains(">>> "))
+                    if (command.IsChatMessage || !Library.CleanString(command.FullCommand).Contains(">>> "))
                     {
                         continue;
                     }
-                    this.lblObjectiveInfo.Text = Library.CleanString(value.Message).Replace(">>>", "").Trim();
+                    this.lblObjectiveInfo.Text = Library.CleanString(command.Message).Replace(">>>", "").Trim();
                 }
             }
         }
@@ -197,20 +197,20 @@ namespace Jalrivo.DemoParser.GUI
             return lv;
         }
 
-        private void FillPlayerList(Team val)
+        private void FillPlayerList(Team team)
         {
             if (base.Demo == null)
             {
                 return;
             }
-            foreach (IPlayer value in base.Demo.Players.Values)
+            foreach (IPlayer player in base.Demo.Players.Values)
             {
-                if (value.Team != val)
+                if (player.Team != team)
                 {
                     continue;
                 }
-                ListViewItem listViewItem = this.Player2Item(value);
-                switch (value.Team)
+                ListViewItem listViewItem = this.Player2Item(player);
+                switch (player.Team)
                 {
                     case Team.Allies:
                     case Team.Blue:
