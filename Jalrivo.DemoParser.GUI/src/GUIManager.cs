@@ -228,7 +228,7 @@ namespace Jalrivo.DemoParser.GUI
         /// </summary>
         private void InitEvents()
         {
-            Frame.toolStrip.ItemClicked += new ToolStripItemClickedEventHandler(statusStrip_ItemClicked);
+            Frame.toolStrip.ItemClicked += new ToolStripItemClickedEventHandler(toolStrip_ItemClicked);
             Frame.demoBrowser.btnInfoPanel.Click += new EventHandler(btnInfoPanel_Click);            
         }
                
@@ -246,7 +246,7 @@ namespace Jalrivo.DemoParser.GUI
             }
         }
 
-        private void statusStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        private void toolStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             // Enum.IsDefined matches the name exactly, so only items named like a Tabs member
             // switch tabs and other toolbar items are ignored.
